@@ -1,7 +1,5 @@
-using ECATMasterUtils;
+using static ECATCfg.ECATMasterUtils;
 using System;
-using ESIFile = EDS.ESI;
-using ENIFile = EDS.ENI;
 
 namespace ECATCfg
 {

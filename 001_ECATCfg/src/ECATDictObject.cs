@@ -193,7 +193,7 @@ namespace ECATCfg
         case EDS.enumAccessType.rwr:
           flags = ECATDictObjectFlags.RW | (pdoMapping ? ECATDictObjectFlags.R : 0);
           break;
-        case EDS.enumAccessType.cst:
+        case EDS.enumAccessType.@const:
           flags = ECATDictObjectFlags.RO | (pdoMapping ? ECATDictObjectFlags.T : 0);
           break;
         default:

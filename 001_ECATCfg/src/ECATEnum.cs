@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Runtime.Serialization;
-using ESIFile = EDS.ESI;
-using ENIFile = EDS.ENI;
 
 namespace ECATCfg
 {

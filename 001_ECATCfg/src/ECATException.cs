@@ -1,6 +1,4 @@
 using System;
-using ESIFile = EDS.ESI;
-using ENIFile = EDS.ENI;
 
 namespace ECATCfg
 {

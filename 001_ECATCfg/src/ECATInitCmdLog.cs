@@ -1,8 +1,6 @@
-using ECATMasterUtils;
+using static ECATCfg.ECATMasterUtils;
 using System;
 using System.Linq;
-using ESIFile = EDS.ESI;
-using ENIFile = EDS.ENI;
 
 namespace ECATCfg
 {
@@ -28,7 +26,7 @@ namespace ECATCfg
 
             // Only the info union member matching Type is read. For any other type, both field
             // groups stay null.
-            if (Type == ECATInitCmdType.ADO)
+            if (Type == ECATInitCmdType.Base)
             {
                 Base_cmd = (ECATCmd)log.info.plain.cmd;
                 Base_adp = log.info.plain.adp;
@@ -50,7 +48,7 @@ namespace ECATCfg
 
             // Both layouts have eleven columns, with empty cells for the other type's fields, so
             // ADO and CoE rows line up under one header.
-            if (Type == ECATInitCmdType.ADO)
+            if (Type == ECATInitCmdType.Base)
                 return string.Join("\t", new object[]
                 { SlaveName, Result, Transition, Type, Base_cmd, Base_adp, Base_ado, "", "", Comment, dataStr});
 

@@ -121,5 +121,9 @@ namespace ECATCfg {
             // ado pairs with PositionAddress.
             eniCmd.Items = new int[] { m_adp, m_ado };
         }
+
+        protected override ENIFile.EtherCATConfigConfigCyclicFrameCmdState[] GetENICmdStates() {
+            throw new NotImplementedException("[E] ENIFrameCmd_Phys.GetENICmdStates");
+        }
     }
 }

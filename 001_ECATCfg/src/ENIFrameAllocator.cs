@@ -283,8 +283,8 @@ namespace ECATCfg
             ENIFrame firstFrame = firstCyclic.FirstFrame;
             // Both clock commands address the reference clock slave by auto-increment address and
             // use 4 data bytes each.
-            ENIFrameCmd syncCmd = firstFrame.AddCmd_Phys(ECATCmd.APRD, ref m_procImgInput, refClockSlave.AutoIncrAddr, (UInt16)ECATRegistries.DL_SYNC_0_PULSE, 4, "NextSync0Pulse");
-            syncCmd = firstFrame.AddCmd_Phys(ECATCmd.ARMW, ref m_procImgInput, refClockSlave.AutoIncrAddr, (UInt16)ECATRegistries.DC_SYNC_TIME, 4, "DCSysTime");
+            ENIFrameCmd syncCmd = firstFrame.AddCmd_Phys(ECATCmd.APRD, ref m_procImgInput, refClockSlave.AutoIncrAddr, (UInt16)ESCReg.StartTimeCyclic, 4, "NextSync0Pulse");
+            syncCmd = firstFrame.AddCmd_Phys(ECATCmd.ARMW, ref m_procImgInput, refClockSlave.AutoIncrAddr, (UInt16)ESCReg.DCSysTime, 4, "DCSysTime");
         }
         // add BRD status command
         public void AddStatusBRDCommand(uint totSlaves)
@@ -295,7 +295,7 @@ namespace ECATCfg
             curFrame.EndCurCmd();
             // The working counter expects a reply from every slave: one per slave reading AL
             // status.
-            curFrame.AddCmd_Phys(ECATCmd.BRD, ref m_procImgInput, 0, (UInt16)ECATRegistries.AL_STATUS, sizeof(UInt16), "ALStatus").IncrWorkCnt(totSlaves);
+            curFrame.AddCmd_Phys(ECATCmd.BRD, ref m_procImgInput, 0, (UInt16)ESCReg.ALStatus, sizeof(UInt16), "ALStatus").IncrWorkCnt(totSlaves);
         }
 		
 		// commands must be put in the 1-st cyclic task

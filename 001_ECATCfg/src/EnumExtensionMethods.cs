@@ -1,7 +1,5 @@
 using System.ComponentModel;
 using System.Reflection;
-using ESIFile = EDS.ESI;
-using ENIFile = EDS.ENI;
 
 namespace ECATCfg
 {

@@ -17,6 +17,15 @@ namespace ECATCfg
         IncludeName = 0b0000_1000,
         IncludeManualAddr = 0b0001_0000,
         IncludeSUAssign = 0b0010_0000,
-        FullCopy = 0xFFFF
+        FullCopy = 0xFFFF,
+        Full = FullCopy,
+        /// <summary>
+        /// Everything but the PLC variables: the copy keeps the name and the manual address.
+        /// </summary>
+        IdentKeepingIdentity = IncludePDOs | IncludeName | IncludeManualAddr | IncludeSUAssign,
+        /// <summary>
+        /// PDOs and sync unit assignments only: the copy gets a new name where it is added.
+        /// </summary>
+        Reduced = IncludePDOs | IncludeSUAssign
     }
 }
