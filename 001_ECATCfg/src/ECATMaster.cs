@@ -2568,5 +2568,10 @@ namespace ECATCfg
 
 			return conf;
 		}
+
+		ENIFile.ECatCmdType[] GenerateENIMasterInitCmds()
+		{
+			throw new NotImplementedException("[E] ECATMaster.GenerateENIMasterInitCmds");
+		}
 	}
 }

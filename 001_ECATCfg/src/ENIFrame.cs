@@ -120,6 +120,11 @@ namespace ECATCfg
             // With no current command, the next allocation must open a new command.
             m_curCmd = null;
         }
+        // opens the LRD reading the mailbox states of all slaves
+        public void AddMboxLRD(uint startLogAddress, ref uint startBitProcImg)
+        {
+            throw new System.NotImplementedException("[E] ENIFrame.AddMboxLRD");
+        }
         public ENIFrameCmd_Log CurCmd
         {
             get 
