@@ -217,6 +217,8 @@ namespace ECATCfg
 		/// </summary>
 		ECATPortType GetListPortType()
 		{
+			if (m_portNum == ECATPortNum.Invalid)
+				return ECATPortType.Unused;
 			if (m_parent is ECATMaster)
 				return ((ECATMaster)m_parent).OutputPort.PortType;
 			if (m_parent is ECATSlave)
