@@ -1,6 +1,5 @@
 using ECATCfgXML;
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -116,7 +115,8 @@ namespace ECATCfg
 
 		/// <summary>
 		/// Imports the devices of an ESI file that the filter selects: each becomes a template file
-		/// (the vendor, the device, and the groups and modules of the file) in the catalog folder.
+		/// in the catalog folder holding the vendor, the device, its group and the modules of the
+		/// file (which the device's slots may take).
 		/// An existing template is overwritten only after the filter confirms. Returns the number
 		/// of templates written; 0 when the filter selects nothing.
 		/// </summary>
@@ -142,7 +142,8 @@ namespace ECATCfg
 				ESIFile.EtherCATInfo template = new ESIFile.EtherCATInfo();
 				template.Vendor = esiInfo.Vendor;
 				template.Descriptions = new ESIFile.EtherCATInfoDescriptions();
-				template.Descriptions.Groups = esiInfo.Descriptions.Groups;
+				if (esiInfo.Descriptions.Groups != null)
+					template.Descriptions.Groups = Array.FindAll(esiInfo.Descriptions.Groups, item => item.Type == device.GroupType);
 				template.Descriptions.Modules = esiInfo.Descriptions.Modules;
 				template.Descriptions.Devices = new ESIFile.EtherCATInfoDescriptionsDevice[] { device };
 
