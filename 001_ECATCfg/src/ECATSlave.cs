@@ -480,6 +480,8 @@ namespace ECATCfg
 		/// </summary>
 		internal void ClearSubDevices()
 		{
+			if (m_template.GetESISlots() == null)
+				return;
 			throw new NotImplementedException("[F] ECATSlave.ClearSubDevices");
 		}
 
@@ -537,14 +539,32 @@ namespace ECATCfg
 			return Master.GetSlaveLastEmergency(m_autoIncrAddr);
 		}
 
+		/// <summary>
+		/// Start address and default size of the template's sync manager of the given type.
+		/// </summary>
+		void GetESISyncManager(string smType, out UInt16 register, out UInt16 size)
+		{
+			ESIFile.DeviceTypeSM sm = Array.Find(m_template.ESIDevice.Sm, item => item.Value == smType);
+			register = (UInt16)Utils.FromHexDec(sm.StartAddress);
+			size = (UInt16)Utils.FromHexDec(sm.DefaultSize);
+		}
+
 		public byte[] ReadSDO_Array(ECATDictObject dictObj)
 		{
-			throw new NotImplementedException("[G] ECATSlave.ReadSDO_Array");
+			UInt16 sendReg, sendSize, recvReg, recvSize;
+			GetESISyncManager(ESIConstants.SMType_MBoxOut, out sendReg, out sendSize);
+			GetESISyncManager(ESIConstants.SMType_MBoxIn, out recvReg, out recvSize);
+			return Master.ReadSDO_Array(m_autoIncrAddr, sendReg, sendSize, recvReg, recvSize,
+				(UInt16)dictObj.Index, (byte)dictObj.SubIndexAsInt, (UInt16)Utils.BitToByte(dictObj.BitLen));
 		}
 
 		public void WriteSDO_Array(ECATDictObject dictObj, byte[] value)
 		{
-			throw new NotImplementedException("[G] ECATSlave.WriteSDO_Array");
+			UInt16 sendReg, sendSize, recvReg, recvSize;
+			GetESISyncManager(ESIConstants.SMType_MBoxOut, out sendReg, out sendSize);
+			GetESISyncManager(ESIConstants.SMType_MBoxIn, out recvReg, out recvSize);
+			Master.WriteSDO_Array(m_autoIncrAddr, sendReg, sendSize, recvReg, recvSize,
+				(UInt16)dictObj.Index, (byte)dictObj.SubIndexAsInt, (UInt16)value.Length, value);
 		}
 		#endregion online
 

@@ -1,0 +1,129 @@
+using ECATCfg;
+using Xunit;
+
+namespace Tests.ECATCfgTests
+{
+    /// <summary>
+    /// Online jobs against the master-runtime stand-in. The stand-in reads ECATSimNetwork.txt in the
+    /// output folder at each connect, so all online tests sit in this one class (run one at a time).
+    /// </summary>
+    public class OnlineTests
+    {
+        const string Coupler = "0xABC 0x10001 0x20003 -1 -1", Terminal = "0xABC 0x20001 0x10000 0 1";
+
+        static void Network(params string[] lines) => File.WriteAllLines(Path.Combine(AppContext.BaseDirectory, "ECATSimNetwork.txt"), lines);
+
+        static int Code(Action call) => Assert.Throws<ECATException>(call).Code;
+
+        /// <summary>Master with coupler TC100 and terminal TT8 on its E-Bus, connected in remote mode to that network.</summary>
+        static (Host, ECATSlave, ECATSlave) Connected(string second = "TT8", string secondLine = Terminal)
+        {
+            var host = new Host();
+            var c = host.Add(host.Master.SlavesList, "TC100");
+            var t = host.Add(host.Master.SlavesList, second);
+            host.Master.UpdateSlaveAddresses();
+            Network(Coupler, secondLine);
+            host.Master.OnlineCommConf = "GDB:0,1000#TCPIP:127.0.0.1/5000";
+            Assert.Equal(ECATOnlineResult.Ok, host.Master.OnlineConnect());
+            return (host, c, t);
+        }
+
+        [Fact]
+        public void ConnectsInEachModeAndFailsWhenNotConnected()
+        {
+            var m = new Host().Master;
+            Network(Coupler);
+            Assert.Equal((int)ECATOnlineResult.NotConnected, Code(() => m.GetMasterState()));
+            Assert.Equal((int)ECATOnlineResult.NotConnected, Code(() => m.ReadReg(0, 0x10, 2)));
+
+            // the default commConf names no host (0.0.0.0)
+            Assert.Equal(ECATOnlineResult.ConnectionErr, m.OnlineConnect());
+            Assert.False(m.IsOnlineConnected);
+            m.OnlineCommConf = "GDB:0,1000#TCPIP:127.0.0.1/5000";
+            Assert.Equal(ECATOnlineResult.Ok, m.OnlineConnect());
+            Assert.Equal(new Version(1, 1, 0, 0), m.GetServerVersion());
+            Assert.Equal(1001ul, m.ReadReg(0, 0x10, 2));
+
+            // local and gateway pass the master's ENI file (WriteENIForLocalMaster needs issue [E]; here it is empty)
+            Assert.Equal(ECATOnlineResult.Ok, m.OnlineConnect(ECATOnlineMode.ecatOnlineGateway, "127.0.0.1:6000"));
+            m.OnlineMode = ECATOnlineMode.ecatOnlineLocal;
+            Assert.Equal(ECATOnlineResult.Ok, m.OnlineConnect(ECATOnlineMode.ecatOnlineLocal, "0"));
+            Assert.True(m.IsOnlineConnected);
+            Assert.Equal(ECATOnlineResult.Ok, m.OnlineDisconnect());
+            Assert.Equal((int)ECATOnlineResult.NotConnected, Code(() => m.GetServerVersion()));
+        }
+
+        [Fact]
+        public void RegistersEEPROMAndSDOValuesAreReadBack()
+        {
+            var (host, c, s) = Connected("TM1", "0xABC 0x50001 1 0 1");
+            s.WriteReg(0x400, 2, 0xBEEF);
+            Assert.Equal(new byte[] { 0xEF, 0xBE }, s.ReadReg_Array(0x400, 2));
+            Assert.Equal(new byte[] { 0, 0 }, c.ReadReg_Array(0x400, 2));
+
+            Assert.Equal(0x50001u, s.ReadEEPROM((uint)EEPROMRegs.ProductCode));
+            s.WriteEEPROM(0x100, 0x1234);
+            Assert.Equal(0x1234u, s.ReadEEPROM(0x100) & 0xFFFF);
+
+            var obj = ECATDictObject.FindDictObject(s.Template.ESIDevice.Profile[0], 0x2000, null, null);
+            Assert.Equal((int)ECATOnlineResult.MasterError_ObjectNotFound, Code(() => s.ReadSDO_Array(obj)));
+            s.WriteSDO_Array(obj, new byte[] { 0x34, 0x12 });
+            Assert.Equal(new byte[] { 0x34, 0x12 }, s.ReadSDO_Array(obj));
+            Assert.Equal(0x1234ul, host.Master.ReadSDO(s.AutoIncrAddr, 0x1000, 128, 0x1080, 128, 0x2000, 0, 2));
+            // a slave the network lacks
+            Assert.Equal((int)ECATOnlineResult.MasterError_SlaveNotFound, Code(() => host.Master.ReadEEPROM(0xFFFE, 0)));
+        }
+
+        [Fact]
+        public void ForcedPDOEntryReadsAsForcedUntilReleased()
+        {
+            var (host, _, t) = Connected();
+            var m = host.Master;
+            bool forced;
+            m.WritePDOEntry(ECATPdoWriteMode.ecatPdo_WriteOnce, t.AutoIncrAddr, 0x7000, 1, 1, 1);
+            m.WritePDOEntry(ECATPdoWriteMode.ecatPdo_EnableForce, t.AutoIncrAddr, 0x7000, 1, 1, 0);
+            Assert.Equal(0ul, m.ReadPDOEntry(t.AutoIncrAddr, 0x7000, 1, 1, out forced));
+            Assert.True(forced);
+            m.WritePDOEntry(ECATPdoWriteMode.ecatPdo_DisableForce, t.AutoIncrAddr, 0x7000, 1, 1, 0);
+            Assert.Equal(new byte[] { 1 }, m.ReadPDOEntry_Array(t.AutoIncrAddr, 0x7000, 1, 1, out forced));
+            Assert.False(forced);
+        }
+
+        [Fact]
+        public void ScanComparesWithTheConfiguration()
+        {
+            var (host, c, t) = Connected();
+            var m = host.Master;
+            ECATMaster scanned;
+            Assert.Equal(ECATScanNetworkResult.OKNetworkMatching, m.ScanNetworkAndCompare(out scanned));
+            Assert.Null(scanned);
+
+            // a junction on the coupler's port C: a new master built through the catalog
+            Network(Coupler, Terminal, "0xABC 0x30001 0x10000 0 2");
+            Assert.Equal(ECATOnlineResult.Ok, m.OnlineConnect());
+            Assert.Equal(ECATScanNetworkResult.OK, m.ScanNetworkAndCompare(out scanned));
+            var all = scanned.GetAllEnabledSlaves();
+            Assert.Equal(new[] { "TC100", "TT8", "TJ4" }, all.Select(s => s.Template.Caption));
+            Assert.Same(all[0].GetSubNetwork(ECATPortNum.C), all[2].Parent);
+            Assert.Equal(2, m.GetAllSlaves().Length);
+
+            Network(Coupler, "0xABC 0x99999 1 0 1");
+            Assert.Equal(ECATOnlineResult.Ok, m.OnlineConnect());
+            Assert.Equal(ECATScanNetworkResult.unknownSlave, m.ScanNetworkAndCompare(out scanned));
+            Assert.Contains(host.Log.Messages, s => s.StartsWith("LEV_ERROR") && s.Contains("ProductCode=99999"));
+        }
+
+        [Fact]
+        public void InitCmdLogNamesItsSlave()
+        {
+            var (host, _, t) = Connected();
+            var m = host.Master;
+            uint first, last;
+            m.GetInitCmdLogStatus(out first, out last);
+            m.SetSlaveState(t.AutoIncrAddr, ECATSlaveState.PreOp);
+            Assert.Equal(ECATSlaveState.PreOp, m.GetSlaveState(t.AutoIncrAddr));
+            var log = Assert.Single(m.ReadInitCmdLogs(last, 10));
+            Assert.Equal(("TT8_1", (ushort)1002, ENIFile.TransitionType.IP), (log.SlaveName, log.SlavePhyAddress, log.Transition));
+        }
+    }
+}
