@@ -40,15 +40,15 @@ namespace ECATCfgGUI
                 // holds. If a kind repeats, the last one wins.
                 for (int i = 0; i < Cmd.ItemsElementName.Length; i++)
                 {
-                    if (Cmd.ItemsElementName[i] == ENIFile.ItemsChoiceType2.Logical)
+                    if (Cmd.ItemsElementName[i] == ENIFile.ItemsChoiceType2.LogicalMemoryAddress)
                     {
                         log = Cmd.Items[i];
                     }
-                    else if (Cmd.ItemsElementName[i] == ENIFile.ItemsChoiceType2.VariablePhysical)
+                    else if (Cmd.ItemsElementName[i] == ENIFile.ItemsChoiceType2.AutoIncrementAddress)
                     {
                         phys = Cmd.Items[i];
                     }
-                    else if (Cmd.ItemsElementName[i] == ENIFile.ItemsChoiceType2.Offset)
+                    else if (Cmd.ItemsElementName[i] == ENIFile.ItemsChoiceType2.PositionAddress)
                     {
                         offs = Cmd.Items[i];
                     }

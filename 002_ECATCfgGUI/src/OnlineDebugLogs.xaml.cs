@@ -91,7 +91,7 @@ namespace ECATCfgGUI {
         m_master.GetDebugLogStatus(out firstIdx, out lastIdx);
       } catch (ECATCfg.ECATException ex) {
         string msg = string.Format("{0} ({1})", ex.Message, ex.Code);
-        logger.PrintMessage("ERROR reading GetDebugLogStatus : " + msg, ECATCfg.enuLogLevels.Error);
+        logger.PrintMessage("ERROR reading GetDebugLogStatus : " + msg, ECATCfg.enuLogLevels.LEV_ERROR);
         return;
       }
       // If required index is out of range, start from the first index
@@ -120,13 +120,13 @@ namespace ECATCfgGUI {
           try {
             logs = m_master.ReadDebugLogs(curIdxToRead, MAX_RECORDS);
           } catch (ECATCfg.ECATException ex) {
-            logger.PrintMessage("ERROR reading at " + curIdxToRead + " : " + ex.Message, ECATCfg.enuLogLevels.Error);
+            logger.PrintMessage("ERROR reading at " + curIdxToRead + " : " + ex.Message, ECATCfg.enuLogLevels.LEV_ERROR);
             throw new Exception("can not read");
           }
           // An empty reply before lastIdx is reached would never advance curIdxToRead, so it ends
           // the read instead of looping forever.
           if (logs.Length == 0) {
-            logger.PrintMessage("No logs returned reading at " + curIdxToRead, ECATCfg.enuLogLevels.Error);
+            logger.PrintMessage("No logs returned reading at " + curIdxToRead, ECATCfg.enuLogLevels.LEV_ERROR);
             throw new Exception("can not read");
           }
           foreach (var log in logs) {
@@ -189,7 +189,7 @@ namespace ECATCfgGUI {
 
       // Progress is created here on the UI thread, so this callback runs on the UI thread. That
       // makes it the only place the poller changes m_logs and m_idxToRead.
-      var progress = new Progress<ECATCfg.ECATDebugLog[]>(logs => {
+      IProgress<ECATCfg.ECATDebugLog[]> progress = new Progress<ECATCfg.ECATDebugLog[]>(logs => {
         // Several logs may come at once
         foreach (var log in logs) {
           m_logs.Add(log);
@@ -214,7 +214,7 @@ namespace ECATCfgGUI {
             }
           } catch (ECATCfg.ECATException ex) {
             string msg = string.Format("{0} ({1})", ex.Message, ex.Code);
-            logger.PrintMessage("ERROR reading : " + msg, ECATCfg.enuLogLevels.Error);
+            logger.PrintMessage("ERROR reading : " + msg, ECATCfg.enuLogLevels.LEV_ERROR);
             // After error, we proceed with delay before next read
           }
           // Waits on the token's handle rather than sleeping, so Cancel ends the wait at once.

@@ -270,7 +270,7 @@ namespace ECATCfgGUI
             grpDC.Visibility = m_slave.DCEnabled ? Visibility.Visible : Visibility.Collapsed;
             // The sync error flag is read as CoE object 0x1C33 subindex 0x20. It is only read when
             // DC is enabled, CoE is supported and the object is present in the dictionary.
-            m_readDCSyncErrFlag = m_slave.DCEnabled && m_slave.IsCoESupported && m_slave.FindDictObject(0x1C33, (CoEObjectSubIdx)0x20) != null;
+            m_readDCSyncErrFlag = m_slave.DCEnabled && m_slave.IsCoESupported && m_slave.FindDictObject(0x1C33, (int)(CoEObjectSubIdx)0x20) != null;
             stkDCSyncError.Visibility = m_readDCSyncErrFlag ? Visibility.Visible : Visibility.Collapsed;
 
             // This must run before StartUpdateTask, because the poll loop and the delegate both
@@ -322,26 +322,26 @@ namespace ECATCfgGUI
 
             IProgress<int> progress = new Progress<int>(value =>
             {
-                var reg_time = ESCReg.DLInfo1;
-                // Link bits for ports 0..3 are bits 4..7 of the DLInfo1 word. For example, port 2
+                var reg_time = ESCReg.DLStatus;
+                // Link bits for ports 0..3 are bits 4..7 of the DLStatus word. For example, port 2
                 // uses bit 6.
-                m_slaveDiag.Ports[0].PhysLink = HasBit(BitConverter.ToUInt16(regBlock1, (int)ESCReg.DLInfo1 - (int)reg_time), 0+4);
-                m_slaveDiag.Ports[1].PhysLink = HasBit(BitConverter.ToUInt16(regBlock1, (int)ESCReg.DLInfo1 - (int)reg_time), 1+4);
-                m_slaveDiag.Ports[2].PhysLink = HasBit(BitConverter.ToUInt16(regBlock1, (int)ESCReg.DLInfo1 - (int)reg_time), 2+4);
-                m_slaveDiag.Ports[3].PhysLink = HasBit(BitConverter.ToUInt16(regBlock1, (int)ESCReg.DLInfo1 - (int)reg_time), 3+4);
+                m_slaveDiag.Ports[0].PhysLink = HasBit(BitConverter.ToUInt16(regBlock1, (int)ESCReg.DLStatus - (int)reg_time), 0+4);
+                m_slaveDiag.Ports[1].PhysLink = HasBit(BitConverter.ToUInt16(regBlock1, (int)ESCReg.DLStatus - (int)reg_time), 1+4);
+                m_slaveDiag.Ports[2].PhysLink = HasBit(BitConverter.ToUInt16(regBlock1, (int)ESCReg.DLStatus - (int)reg_time), 2+4);
+                m_slaveDiag.Ports[3].PhysLink = HasBit(BitConverter.ToUInt16(regBlock1, (int)ESCReg.DLStatus - (int)reg_time), 3+4);
 
                 // Each port owns two bits starting at bit 8: loop is the even bit and
                 // communication-stable is the odd bit above it. Port 3 therefore uses bits 14 and
                 // 15.
-                m_slaveDiag.Ports[0].Loop = HasBit(BitConverter.ToUInt16(regBlock1, (int)ESCReg.DLInfo1 - (int)reg_time), 0*2+8);
-                m_slaveDiag.Ports[1].Loop = HasBit(BitConverter.ToUInt16(regBlock1, (int)ESCReg.DLInfo1 - (int)reg_time), 1*2+8);
-                m_slaveDiag.Ports[2].Loop = HasBit(BitConverter.ToUInt16(regBlock1, (int)ESCReg.DLInfo1 - (int)reg_time), 2*2+8);
-                m_slaveDiag.Ports[3].Loop = HasBit(BitConverter.ToUInt16(regBlock1, (int)ESCReg.DLInfo1 - (int)reg_time), 3*2+8);
+                m_slaveDiag.Ports[0].Loop = HasBit(BitConverter.ToUInt16(regBlock1, (int)ESCReg.DLStatus - (int)reg_time), 0*2+8);
+                m_slaveDiag.Ports[1].Loop = HasBit(BitConverter.ToUInt16(regBlock1, (int)ESCReg.DLStatus - (int)reg_time), 1*2+8);
+                m_slaveDiag.Ports[2].Loop = HasBit(BitConverter.ToUInt16(regBlock1, (int)ESCReg.DLStatus - (int)reg_time), 2*2+8);
+                m_slaveDiag.Ports[3].Loop = HasBit(BitConverter.ToUInt16(regBlock1, (int)ESCReg.DLStatus - (int)reg_time), 3*2+8);
 
-                m_slaveDiag.Ports[0].CommStable = HasBit(BitConverter.ToUInt16(regBlock1, (int)ESCReg.DLInfo1 - (int)reg_time), 0*2+9);
-                m_slaveDiag.Ports[1].CommStable = HasBit(BitConverter.ToUInt16(regBlock1, (int)ESCReg.DLInfo1 - (int)reg_time), 1*2+9);
-                m_slaveDiag.Ports[2].CommStable = HasBit(BitConverter.ToUInt16(regBlock1, (int)ESCReg.DLInfo1 - (int)reg_time), 2*2+9);
-                m_slaveDiag.Ports[3].CommStable = HasBit(BitConverter.ToUInt16(regBlock1, (int)ESCReg.DLInfo1 - (int)reg_time), 3*2+9);
+                m_slaveDiag.Ports[0].CommStable = HasBit(BitConverter.ToUInt16(regBlock1, (int)ESCReg.DLStatus - (int)reg_time), 0*2+9);
+                m_slaveDiag.Ports[1].CommStable = HasBit(BitConverter.ToUInt16(regBlock1, (int)ESCReg.DLStatus - (int)reg_time), 1*2+9);
+                m_slaveDiag.Ports[2].CommStable = HasBit(BitConverter.ToUInt16(regBlock1, (int)ESCReg.DLStatus - (int)reg_time), 2*2+9);
+                m_slaveDiag.Ports[3].CommStable = HasBit(BitConverter.ToUInt16(regBlock1, (int)ESCReg.DLStatus - (int)reg_time), 3*2+9);
 
                 var alstatus = BitConverter.ToUInt16(regBlock1, (int)ESCReg.ALStatus - (int)reg_time);
                 // Only the low nibble holds the state. A value that is not one of the five listed
@@ -353,19 +353,19 @@ namespace ECATCfgGUI
                         break;
 
                     case 0x03:
-                        m_slaveDiag.ActualState = ECATSlaveState.Bootstrap;
+                        m_slaveDiag.ActualState = ECATSlaveState.Boot;
                         break;
 
                     case 0x02:
-                        m_slaveDiag.ActualState = ECATSlaveState.PreOP;
+                        m_slaveDiag.ActualState = ECATSlaveState.PreOp;
                         break;
 
                     case 0x04:
-                        m_slaveDiag.ActualState = ECATSlaveState.SafeOP;
+                        m_slaveDiag.ActualState = ECATSlaveState.SafeOp;
                         break;
 
                     case 0x08:
-                        m_slaveDiag.ActualState = ECATSlaveState.Operational;
+                        m_slaveDiag.ActualState = ECATSlaveState.Op;
                         break;
 
                     default:
@@ -394,7 +394,7 @@ namespace ECATCfgGUI
 
                 // Forwarded, processing-unit and lost-link counters sit at fixed offsets from
                 // RXErrCnt inside the same 20-byte block.
-                j = (int)ESCReg.FwdRXErrCnt - (int)reg_err;
+                j = (int)ESCReg.ForwardedRXErrCnt - (int)reg_err;
                 m_slaveDiag.Ports[0].FwdRXErrCnt = regBlock2[j++];
                 m_slaveDiag.Ports[1].FwdRXErrCnt = regBlock2[j++];
                 m_slaveDiag.Ports[2].FwdRXErrCnt = regBlock2[j++];
@@ -445,19 +445,19 @@ namespace ECATCfgGUI
                 {
                     try
                     {
-                        regBlock1 = m_slave.ReadReg_Array((ushort)ESCReg.DLInfo1, (ushort)regBlock1.Length);
+                        regBlock1 = m_slave.ReadReg_Array((ushort)ESCReg.DLStatus, (ushort)regBlock1.Length);
                         regBlock2 = m_slave.ReadReg_Array((ushort)ESCReg.RXErrCnt, (ushort)regBlock2.Length);
                         // When DC is off, regBlock3 stays all-zero, so the time difference shows
                         // 0. Its group is hidden in that case anyway.
                         if (m_slave.DCEnabled)
                         {
-                            regBlock3 = m_slave.ReadReg_Array((ushort)ESCReg.DCSystemTimeDiff, (ushort)regBlock3.Length);
+                            regBlock3 = m_slave.ReadReg_Array((ushort)ESCReg.DCSysTimeDiff, (ushort)regBlock3.Length);
                         }
                     }
                     catch(ECATException e)
                     {
                         var errMsg = string.Format("{0} ({1})", e.Message, e.Code);
-                        log.PrintMessage("ERROR reading reg: " + errMsg, enuLogLevels.Error);
+                        log.PrintMessage("ERROR reading reg: " + errMsg, enuLogLevels.LEV_ERROR);
                     }
 
                     try
@@ -473,7 +473,7 @@ namespace ECATCfgGUI
                     catch (ECATException e)
                     {
                         var errMsg = string.Format("{0} ({1})", e.Message, e.Code);
-                        log.PrintMessage("ERROR reading SDO: " + errMsg, enuLogLevels.Error);
+                        log.PrintMessage("ERROR reading SDO: " + errMsg, enuLogLevels.LEV_ERROR);
                     }
 
                     try
@@ -486,7 +486,7 @@ namespace ECATCfgGUI
                     catch (ECATException e)
                     {
                         var errMsg = string.Format("{0} ({1})", e.Message, e.Code);
-                        log.PrintMessage("ERROR reading emergency: " + errMsg, enuLogLevels.Error);
+                        log.PrintMessage("ERROR reading emergency: " + errMsg, enuLogLevels.LEV_ERROR);
                     }
 
                     // The counter value is not used by the handler; the report only triggers the

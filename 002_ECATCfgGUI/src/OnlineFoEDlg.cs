@@ -47,7 +47,7 @@ namespace ECATCfgGUI {
                 }
                 catch (ECATException ex) {
                     string strErrMsg = string.Format("{0} ({1})", ex.Message, ex.Code);
-                    log.PrintMessage("ERROR in StopFoEDownload: " + strErrMsg, enuLogLevels.LOG_ERROR);
+                    log.PrintMessage("ERROR in StopFoEDownload: " + strErrMsg, enuLogLevels.LEV_ERROR);
                 }
             }
         }
@@ -89,7 +89,7 @@ namespace ECATCfgGUI {
                 }
                 catch (ECATException ex) {
                     string strErrMsg = string.Format("{0} ({1})", ex.Message, ex.Code);
-                    log.PrintMessage("ERROR in StartFoEDownload: " + strErrMsg, enuLogLevels.LOG_ERROR);
+                    log.PrintMessage("ERROR in StartFoEDownload: " + strErrMsg, enuLogLevels.LEV_ERROR);
                     return;
                 }
 
@@ -143,7 +143,7 @@ namespace ECATCfgGUI {
                 if (state == ECATFoEState.Error) {
                     MessageBox.Show("ERROR during FoE operation", "", MessageBoxButton.OK, MessageBoxImage.Error);
                 }
-                else if (state == ECATFoEState.DownloadSuccessful) {
+                else if (state == ECATFoEState.Done) {
                     MessageBox.Show("FoE operation completed", "", MessageBoxButton.OK, MessageBoxImage.Information);
                 }
                 else {
@@ -152,7 +152,7 @@ namespace ECATCfgGUI {
                 }
 
                 // end download
-                if (state == ECATFoEState.DownloadSuccessful || state == ECATFoEState.Error) {
+                if (state == ECATFoEState.Done || state == ECATFoEState.Error) {
                     StopFoE();
                     UpdateUI();
                 }
@@ -174,12 +174,12 @@ namespace ECATCfgGUI {
 
                         // print log message if needed
                         if (state == ECATFoEState.Error)
-                            log.PrintMessage("ERROR during FoE operation: " + extendedErrorCode + ", mbxError: " + mbxError, enuLogLevels.LOG_ERROR);
+                            log.PrintMessage("ERROR during FoE operation: " + extendedErrorCode + ", mbxError: " + mbxError, enuLogLevels.LEV_ERROR);
 
                         // report progress
                         progress.Report(Tuple.Create(state, fileSize - bytesToTransfer));
 
-                        if (state == ECATFoEState.DownloadSuccessful || state == ECATFoEState.Error) {
+                        if (state == ECATFoEState.Done || state == ECATFoEState.Error) {
                             // end downloading
                             m_cancToken.Dispose();
                             m_cancToken = null;
@@ -191,7 +191,7 @@ namespace ECATCfgGUI {
                     catch (ECATException ex) {
                         // log the error but keep trying until cancelled by the user
                         string strErrMsg = string.Format("{0} ({1})", ex.Message, ex.Code);
-                        log.PrintMessage("ERROR in FoEDownloadProgress: " + strErrMsg, enuLogLevels.LOG_ERROR);
+                        log.PrintMessage("ERROR in FoEDownloadProgress: " + strErrMsg, enuLogLevels.LEV_ERROR);
                     }
 
                     // sleep for 500ms or cancellation

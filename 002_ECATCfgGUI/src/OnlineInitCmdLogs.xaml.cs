@@ -132,7 +132,7 @@ namespace ECATCfgGUI {
         m_master.GetInitCmdLogStatus(out firstIdx, out lastIdx);
       } catch (ECATCfg.ECATException ex) {
         string msg = string.Format("{0} ({1})", ex.Message, ex.Code);
-        logger.PrintMessage("ERROR reading GetInitCmdLogStatus : " + msg, ECATCfg.enuLogLevels.Error);
+        logger.PrintMessage("ERROR reading GetInitCmdLogStatus : " + msg, ECATCfg.enuLogLevels.LEV_ERROR);
         return;
       }
       // If required index is out of range, start from the first index
@@ -159,13 +159,13 @@ namespace ECATCfgGUI {
           try {
             logs = m_master.ReadInitCmdLogs(curIdxToRead, MAX_RECORDS);
           } catch (ECATCfg.ECATException ex) {
-            logger.PrintMessage("ERROR reading at " + curIdxToRead + " : " + ex.Message, ECATCfg.enuLogLevels.Error);
+            logger.PrintMessage("ERROR reading at " + curIdxToRead + " : " + ex.Message, ECATCfg.enuLogLevels.LEV_ERROR);
             throw new Exception("can not read");
           }
           // An empty reply would leave curIdxToRead unchanged and loop forever, so it aborts the
           // read.
           if (logs.Length == 0) {
-            logger.PrintMessage("No logs returned reading at " + curIdxToRead, ECATCfg.enuLogLevels.Error);
+            logger.PrintMessage("No logs returned reading at " + curIdxToRead, ECATCfg.enuLogLevels.LEV_ERROR);
             throw new Exception("can not read");
           }
           foreach (var log in logs) {
@@ -228,7 +228,7 @@ namespace ECATCfgGUI {
 
       // Created on the UI thread, so this callback runs there. It is the only writer of m_logs and
       // m_idxToRead while polling.
-      var progress = new Progress<ECATCfg.ECATInitCmdLog[]>((logs) => {
+      IProgress<ECATCfg.ECATInitCmdLog[]> progress = new Progress<ECATCfg.ECATInitCmdLog[]>((logs) => {
         // Several logs may come at once
         foreach (var log in logs) {
           m_logs.Add(log);
@@ -252,7 +252,7 @@ namespace ECATCfgGUI {
             }
           } catch (ECATCfg.ECATException ex) {
             string msg = string.Format("{0} ({1})", ex.Message, ex.Code);
-            logger.PrintMessage("ERROR reading : " + msg, ECATCfg.enuLogLevels.Error);
+            logger.PrintMessage("ERROR reading : " + msg, ECATCfg.enuLogLevels.LEV_ERROR);
             // After error, we proceed with delay before next read
           }
           // Cancel wakes this wait at once, so stopping does not sit through the full delay.

@@ -77,7 +77,7 @@ namespace ECATCfgGUI
                     cmbNetworkAdapters.ItemsSource = GetNetworkAdapters_result;
                 }
 
-                m_GetNetworkAdapters_result = ECATOnlineResult.ERR_NOERROR;
+                m_GetNetworkAdapters_result = ECATOnlineResult.Ok;
             }
             catch (ECATException ex) {
                 // The error code is kept instead of shown at once, so the WinPcap message appears
@@ -88,7 +88,7 @@ namespace ECATCfgGUI
             //update controls according to current mode
             switch (master.OnlineMode)
             {
-                case ECATOnlineMode.LOCAL:
+                case ECATOnlineMode.ecatOnlineLocal:
                     radLocal.IsChecked = true;
                     int cfg;
                     // CheckNetworkAdaptersLoaded shows its error box here, so a saved Local mode
@@ -106,7 +106,7 @@ namespace ECATCfgGUI
                     }
                     break;
 
-                case ECATOnlineMode.GATEWAY:
+                case ECATOnlineMode.ecatOnlineGateway:
                     radGateway.IsChecked = true;
                     if (string.IsNullOrEmpty(master.OnlineCommConf) ==false)
                     {
@@ -121,7 +121,7 @@ namespace ECATCfgGUI
                     }
                     break;
 
-                case ECATOnlineMode.GDB:
+                case ECATOnlineMode.ecatOnlineRemote:
                     radRemote.IsChecked = true;
                     if (string.IsNullOrEmpty(master.OnlineCommConf) == false && Utils.ParseGDBCommString(master.OnlineCommConf, out timeout, out ipaddr, out port))
                     {
@@ -211,7 +211,7 @@ namespace ECATCfgGUI
                 if (cmbNetworkAdapters.SelectedIndex < 0)
                     return;
 
-                m_master.OnlineMode = ECATOnlineMode.LOCAL;
+                m_master.OnlineMode = ECATOnlineMode.ecatOnlineLocal;
                 // Local mode is saved as the adapter's list index, not its GUID, so it depends on
                 // GetNetworkAdapters keeping the same order.
                 m_master.OnlineCommConf = cmbNetworkAdapters.SelectedIndex.ToString();
@@ -221,7 +221,7 @@ namespace ECATCfgGUI
                 if (txtGatewayIP.Text == "" || txtGatewayPort.Text == "")
                     return;
 
-                m_master.OnlineMode = ECATOnlineMode.GATEWAY;
+                m_master.OnlineMode = ECATOnlineMode.ecatOnlineGateway;
                 m_master.OnlineCommConf = txtGatewayIP.Text + ":" + txtGatewayPort.Text;
             }
             else if (radRemote.IsChecked.Value == true)
@@ -229,7 +229,7 @@ namespace ECATCfgGUI
                 if (txtRemoteTimeout.Text == "" || txtRemoteIP.Text == "" || txtRemotePort.Text == "")
                     return;
 
-                m_master.OnlineMode = ECATOnlineMode.GDB;
+                m_master.OnlineMode = ECATOnlineMode.ecatOnlineRemote;
                 m_master.OnlineCommConf = Utils.BuildGDBCommString(UInt32.Parse(txtRemoteTimeout.Text), txtRemoteIP.Text, UInt16.Parse(txtRemotePort.Text));
             }
 
@@ -249,7 +249,7 @@ namespace ECATCfgGUI
         {
             // Only a WinPcap load failure blocks Local; any other stored error code is treated as
             // loaded.
-            if (m_GetNetworkAdapters_result == ECATOnlineResult.ERR_WPCAP_LOAD)
+            if (m_GetNetworkAdapters_result == ECATOnlineResult.WinPcapLoadErr)
             {
                 MessageBox.Show("Error loading WinPcap library (wpcap.dll)\n\n" +
                                 "Please install WinPcap package to use 'Local' master", 

@@ -124,7 +124,7 @@ namespace ECATCfgGUI
 
 			m_slave = slave;
 
-			var dictObjects = slave.GetDictObjects(ECATDictObjectFilter.eNone);
+			var dictObjects = slave.GetDictObjects(ECATDictObjectFilter.None);
 			if (dictObjects != null && dictObjects.Length > 0)
 			{
 				var coeItems = new List<COEItem>();
@@ -142,7 +142,7 @@ namespace ECATCfgGUI
 
 			// ---
 
-			cmbFlags.Items.Add(new KeyValuePair<ECATDictObjectFlags, string>(ECATDictObjectFlags.eNone, "All flags"));
+			cmbFlags.Items.Add(new KeyValuePair<ECATDictObjectFlags, string>((ECATDictObjectFlags)0, "All flags"));
 			foreach (ECATDictObjectFlags flag in Enum.GetValues(typeof(ECATDictObjectFlags)))
 				cmbFlags.Items.Add(NewFlagToStringPair(flag));
 			cmbFlags.SelectedIndex = 0;
@@ -227,7 +227,7 @@ namespace ECATCfgGUI
 			if (coeItem == null)
 				return;
 
-			bool readOnly = coeItem.DictObj.Flags.HasFlag(ECATDictObjectFlags.eReadOnly);
+			bool readOnly = coeItem.DictObj.Flags.HasFlag(ECATDictObjectFlags.RO);
 
 			var editDlg = new EditValueDlg(coeItem.Value, coeItem.DictObj.BitLen, readOnly, null, coeItem.DictObj.EnumValues);
 			ECATCtrlFactory.ApplyGlobalResourceDictionary(editDlg);
@@ -279,7 +279,7 @@ namespace ECATCfgGUI
 				catch (ArgumentException)
 				{
 					string msg = String.Format("ERROR in object dictionary: duplicate Index/SubIndex: 0x{0:X}.{1}", coeItem.DictObj.Index, coeItem.DictObj.SubIndexAsInt);
-					log.PrintMessage(msg, enuLogLevels.Error);
+					log.PrintMessage(msg, enuLogLevels.LEV_ERROR);
 					MessageBox.Show(msg, "", MessageBoxButton.OK, MessageBoxImage.Error);
 				}
 
@@ -317,7 +317,7 @@ namespace ECATCfgGUI
 			List<COEItem> readList = new List<COEItem>(list.Count);
 			foreach (COEItem listItem in list)
 			{
-				if (listItem.DictObj.Flags.HasFlag(ECATDictObjectFlags.eInvalid))
+				if ((listItem.DictObj.Flags & (ECATDictObjectFlags.RO | ECATDictObjectFlags.RW)) == 0)
 					continue;
 
 				// Read All skips string objects; an explicit Read of selected rows includes them.
@@ -360,7 +360,7 @@ namespace ECATCfgGUI
 				{
 					string name = coeItem.GetFullObjName();
 					string msg = String.Format("{0} ({1})", ex.Message, ex.Code);
-					log.PrintMessage("ERROR reading " + name + ": " + msg, enuLogLevels.Error);
+					log.PrintMessage("ERROR reading " + name + ": " + msg, enuLogLevels.LEV_ERROR);
 					// Rethrown as a plain Exception so ProgressDlg applies the chosen error
 					// behaviour and shows this text.
 					throw new Exception("can not read\n" + name + "\n" + msg);
@@ -387,7 +387,7 @@ namespace ECATCfgGUI
 				if (listItem.Value == null)
 					continue;
 
-				if (!listItem.DictObj.Flags.HasFlag(ECATDictObjectFlags.eReadOnly))
+				if (!listItem.DictObj.Flags.HasFlag(ECATDictObjectFlags.RO))
 					writeList.Add(listItem);
 			}
 
@@ -416,7 +416,7 @@ namespace ECATCfgGUI
 				{
 					string name = coeItem.GetFullObjName();
 					string msg = String.Format("{0} ({1})", ex.Message, ex.Code);
-					log.PrintMessage("ERROR writing " + name + ": " + msg, enuLogLevels.Error);
+					log.PrintMessage("ERROR writing " + name + ": " + msg, enuLogLevels.LEV_ERROR);
 					throw new Exception("can not write\n" + name + "\n" + msg);
 				}
 			});
@@ -462,7 +462,7 @@ namespace ECATCfgGUI
 					continue;
 
 				ECATDictObject dictObj = listItem.DictObj;
-				if (dictObj.Flags.HasFlag(ECATDictObjectFlags.eReadOnly))
+				if (dictObj.Flags.HasFlag(ECATDictObjectFlags.RO))
 					continue;
 
 				var initCmd = ecatFactory.CreateCoeInitCmdFromDictObj(dictObj);
@@ -519,7 +519,7 @@ namespace ECATCfgGUI
 			{
 				COEItem coeItem = (COEItem)lstDictObjects.Items[i];
 
-				if (coeItem.DictObj.Flags.HasFlag(ECATDictObjectFlags.eInvalid))
+				if ((coeItem.DictObj.Flags & (ECATDictObjectFlags.RO | ECATDictObjectFlags.RW)) == 0)
 					continue;
 
 				readList.Add(coeItem);
@@ -571,7 +571,7 @@ namespace ECATCfgGUI
 							string name = coeItem.GetFullObjName();
 							string msg = String.Format("{0} ({1})", ex.Message, ex.Code);
 
-							log.PrintMessage("ERROR reading " + name + ": " + msg, enuLogLevels.Error);
+							log.PrintMessage("ERROR reading " + name + ": " + msg, enuLogLevels.LEV_ERROR);
 						}
 					}
 
