@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
@@ -77,6 +78,18 @@ namespace ECATCfg
 		int m_prevPhysAddr = -1;
 		ECATPortNum m_topologyPrevPortNum = ECATPortNum.Invalid;
 		string m_topologyPrevName;
+
+		[DataMember(Name = "SyncManagers")]
+		List<ECATSyncManager> m_syncManagers;
+
+		[DataMember(Name = "Fmmus")]
+		List<ECATFmmu> m_fmmus;
+
+		[DataMember(Name = "PDOs")]
+		List<ECATPDO> m_PDOs;
+
+		[DataMember(Name = "CoeInitCmds")]
+		List<ECATCoeInitCmd> m_coeInitCmds;
 		#endregion attributes
 
 		/// <summary>
@@ -96,6 +109,7 @@ namespace ECATCfg
 					m_subNetworks.Add(new ECATSlavesList(port.PortNum, this));
 			}
 			m_syncUnitAssignList = CreateSyncUnitAssignList();
+			CreateProcessData(null);
 		}
 
 		private ECATSlave(ECATSlave src, ECATSlavesList newParent, SlaveCloneType cloneType)
@@ -131,6 +145,7 @@ namespace ECATCfg
 			}
 			else
 				m_syncUnitAssignList = CreateSyncUnitAssignList();
+			CreateProcessData(cloneType.HasFlag(SlaveCloneType.IncludePDOs) ? src : null);
 		}
 
 		/// <summary>
@@ -412,10 +427,134 @@ namespace ECATCfg
 		#endregion sync units and DC
 
 		#region process data and ENI
+		/// <summary>
+		/// Sync managers and FMMUs from the device description; the PDOs and CoE init commands of
+		/// src, or else of the description (each PDO assigned as AddPDO does).
+		/// </summary>
+		void CreateProcessData(ECATSlave src)
+		{
+			ESIFile.EtherCATInfoDescriptionsDevice dev = m_template.ESIDevice;
+			m_syncManagers = new List<ECATSyncManager>();
+			if (dev.Sm != null)
+				for (int i = 0; i < dev.Sm.Length; i++)
+					m_syncManagers.Add(new ECATSyncManager(this, i, dev.Sm[i]));
+
+			// An FMMU without an Sm attribute takes the next sync manager of its kind (a mailbox
+			// state FMMU the MBoxIn one).
+			m_fmmus = new List<ECATFmmu>();
+			if (dev.Fmmu != null)
+				for (int i = 0; i < dev.Fmmu.Length; i++)
+				{
+					ECATFmmuType type;
+					if (!Enum.TryParse((dev.Fmmu[i].Value ?? "").Trim(), out type))
+						continue; // unused
+					ECATSyncManager sm;
+					if (dev.Fmmu[i].SmSpecified)
+						sm = GetSyncManager(dev.Fmmu[i].Sm);
+					else
+					{
+						ECATSyncManType smType = (type == ECATFmmuType.Outputs) ? ECATSyncManType.Outputs : (type == ECATFmmuType.Inputs) ? ECATSyncManType.Inputs : ECATSyncManType.MBoxIn;
+						sm = m_syncManagers.Where(item => item.Type == smType).ElementAtOrDefault(m_fmmus.Count(item => item.Type == type));
+					}
+					m_fmmus.Add(new ECATFmmu(this, i, type, sm, dev.Fmmu[i].SuSpecified ? dev.Fmmu[i].Su : 0));
+				}
+
+			m_PDOs = new List<ECATPDO>();
+			m_coeInitCmds = new List<ECATCoeInitCmd>();
+			if (src != null)
+			{
+				foreach (ECATPDO pdo in src.m_PDOs)
+					m_PDOs.Add(pdo.Clone(this));
+				foreach (ECATCoeInitCmd cmd in src.m_coeInitCmds)
+					m_coeInitCmds.Add(cmd.Clone(this));
+				return;
+			}
+			if (dev.RxPdo != null)
+				foreach (ESIFile.PdoType esiPdo in dev.RxPdo)
+					AddPDO(new ECATPDO(this, esiPdo, ECATPDODirection.Rx, null));
+			if (dev.TxPdo != null)
+				foreach (ESIFile.PdoType esiPdo in dev.TxPdo)
+					AddPDO(new ECATPDO(this, esiPdo, ECATPDODirection.Tx, null));
+			if (IsCoESupported && dev.Mailbox.CoE.InitCmd != null)
+				foreach (ESIFile.DeviceTypeMailboxCoEInitCmd esiCmd in dev.Mailbox.CoE.InitCmd)
+					m_coeInitCmds.Add(new ECATCoeInitCmd(this, esiCmd));
+		}
+
 		[ComVisible(false)]
 		public IEnumerable<ECATSyncManager> SyncManagersList
 		{
-			get { throw new NotImplementedException("[E] ECATSlave.SyncManagersList"); }
+			get { return m_syncManagers; }
+		}
+
+		internal ECATSyncManager GetSyncManager(int index)
+		{
+			return (index >= 0 && index < m_syncManagers.Count) ? m_syncManagers[index] : null;
+		}
+
+		[ComVisible(false)]
+		public ReadOnlyCollection<ECATPDO> PDOList
+		{
+			get { return m_PDOs.AsReadOnly(); }
+		}
+
+		/// <summary>
+		/// Adds a PDO (of the device or of a module, see the ECATPDO constructor). It is assigned
+		/// to the sync manager its description names unless an assigned PDO excludes it or is
+		/// excluded by it.
+		/// </summary>
+		internal void AddPDO(ECATPDO pdo)
+		{
+			if (!m_PDOs.Exists(item => item.Sm != null && item.ConflictsWith(pdo)))
+				pdo.Sm = GetSyncManager(pdo.DefaultSm);
+			m_PDOs.Add(pdo);
+			SetModifiedFlag();
+		}
+
+		/// <summary>
+		/// Removes the PDOs that match, e.g. those of a slot (pdo.SlotIdx == slot.SlaveSlotIdx).
+		/// </summary>
+		internal int RemovePDOs(Predicate<ECATPDO> match)
+		{
+			int n = m_PDOs.RemoveAll(match);
+			if (n != 0)
+				SetModifiedFlag();
+			return n;
+		}
+
+		/// <summary>
+		/// The CoE init commands written into the ENI: the description's first, then those added.
+		/// </summary>
+		[ComVisible(false)]
+		public ReadOnlyCollection<ECATCoeInitCmd> CoeInitCmdsList
+		{
+			get { return m_coeInitCmds.AsReadOnly(); }
+		}
+
+		internal void InsertCoeInitCmd(ECATCoeInitCmd initCmd)
+		{
+			initCmd.Parent = this;
+			m_coeInitCmds.Add(initCmd);
+			SetModifiedFlag();
+		}
+
+		internal int RemoveCoeInitCmds(Predicate<ECATCoeInitCmd> match)
+		{
+			int n = m_coeInitCmds.RemoveAll(match);
+			if (n != 0)
+				SetModifiedFlag();
+			return n;
+		}
+
+		/// <summary>
+		/// Bits of the PDOs assigned to the sync manager.
+		/// </summary>
+		internal int GetSmBitLength(ECATSyncManager sm)
+		{
+			int len = 0;
+			foreach (ECATPDO pdo in m_PDOs)
+				if (pdo.Sm == sm)
+					len += pdo.BitLength;
+			return len;
 		}
 
 		internal List<ECATPDO> GetSortedPDOList()
