@@ -122,8 +122,12 @@ namespace ECATCfg {
             eniCmd.Items = new int[] { m_adp, m_ado };
         }
 
+        // as a logical command: AddWkc only when the working counter is checked
         protected override ENIFile.EtherCATConfigConfigCyclicFrameCmdState[] GetENICmdStates() {
-            throw new NotImplementedException("[E] ENIFrameCmd_Phys.GetENICmdStates");
+            if(m_hasWorkCnt) {
+                return new ENIFile.EtherCATConfigConfigCyclicFrameCmdState[] { ENIFile.EtherCATConfigConfigCyclicFrameCmdState.OK, ENIFile.EtherCATConfigConfigCyclicFrameCmdState.AddWkc };
+            }
+            return new ENIFile.EtherCATConfigConfigCyclicFrameCmdState[] { ENIFile.EtherCATConfigConfigCyclicFrameCmdState.OK };
         }
     }
 }

@@ -121,9 +121,13 @@ namespace ECATCfg
             m_curCmd = null;
         }
         // opens the LRD reading the mailbox states of all slaves
+        // its working counter is not checked: the slaves' sections are added without counting
         public void AddMboxLRD(uint startLogAddress, ref uint startBitProcImg)
         {
-            throw new System.NotImplementedException("[E] ENIFrame.AddMboxLRD");
+            m_curCmd = new ENIFrameCmd_Log(startBitProcImg, ECATCmd.LRD, "LRD mailbox state", false, startLogAddress);
+            m_curCmd.SetENICmdStates(new ENIFile.EtherCATConfigConfigCyclicFrameCmdState[] { ENIFile.EtherCATConfigConfigCyclicFrameCmdState.OK });
+            m_cmdList.Add(m_curCmd);
+            startBitProcImg += CMD_HEADER_LEN;
         }
         public ENIFrameCmd_Log CurCmd
         {
