@@ -2569,9 +2569,29 @@ namespace ECATCfg
 			return conf;
 		}
 
+		/// <summary>
+		/// Broadcasts sent before the slaves' own commands when going from INIT to PREOP: they
+		/// clear what an earlier configuration left in the slaves (addresses, station alias,
+		/// error counters, FMMUs, sync managers and, with a reference clock, the DC activation and
+		/// speed counter) and give the EEPROM to EtherCAT.
+		/// </summary>
 		ENIFile.ECatCmdType[] GenerateENIMasterInitCmds()
 		{
-			throw new NotImplementedException("[E] ECATMaster.GenerateENIMasterInitCmds");
+			ENIFile.TransitionType[] ip = new ENIFile.TransitionType[] { ENIFile.TransitionType.IP };
+			int bwr = (int)ECATCmd.BWR;
+			List<ENIFile.ECatCmdType> cmds = new List<ENIFile.ECatCmdType>();
+			cmds.Add(new ENIFile.ECatCmdType(ip, "clear configured addresses", bwr, (int)ESCReg.PhysAddr, 3, new byte[2]));
+			cmds.Add(new ENIFile.ECatCmdType(ip, "deactivate station alias", bwr, (int)ESCReg.DLControl_3, 3, new byte[1]));
+			cmds.Add(new ENIFile.ECatCmdType(ip, "clear crc error counters", bwr, (int)ESCReg.RXErrCnt, 3, new byte[8]));
+			cmds.Add(new ENIFile.ECatCmdType(ip, "clear fmmus", bwr, (int)ESCReg.FMMU0, 3, new byte[256]));
+			cmds.Add(new ENIFile.ECatCmdType(ip, "clear sync managers", bwr, (int)ESCReg.SM0, 3, new byte[128]));
+			cmds.Add(new ENIFile.ECatCmdType(ip, "eeprom access to EtherCAT", bwr, (int)ESCReg.EEPROMCfg, 3, new byte[1]));
+			if (GetDCRefClockSlave(null) != null)
+			{
+				cmds.Add(new ENIFile.ECatCmdType(ip, "clear dc activation", bwr, (int)ESCReg.CyclicUnitCtrl, 3, new byte[2]));
+				cmds.Add(new ENIFile.ECatCmdType(ip, "reset dc speed counter", bwr, (int)ESCReg.DCSpeedCnt, 3, new byte[] { 0x00, 0x10 }));
+			}
+			return cmds.ToArray();
 		}
 	}
 }

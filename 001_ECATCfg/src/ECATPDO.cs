@@ -180,6 +180,31 @@ namespace ECATCfg
 			get { return m_PDOEntriesList; }
 		}
 
+		/// <summary>
+		/// The PDO as the ENI lists it (with Sm when assigned).
+		/// </summary>
+		internal ENIFile.PdoType GetENIPdo()
+		{
+			ENIFile.PdoType ret = new ENIFile.PdoType();
+			ret.Index = new ENIFile.PdoTypeIndex();
+			ret.Index.Value = ToHex(m_index);
+			ret.Name = new ENIFile.NameType[] { new ENIFile.NameType() };
+			ret.Name[0].Value = m_name;
+			ret.Exclude = m_excludes.ConvertAll(item => { ENIFile.PdoTypeExclude excl = new ENIFile.PdoTypeExclude(); excl.Value = ToHex(item); return excl; }).ToArray();
+			ret.Entry = m_PDOEntriesList.ConvertAll(item => item.GetENIEntry()).ToArray();
+			ret.Fixed = ret.FixedSpecified = m_fixed;
+			ret.Mandatory = ret.MandatorySpecified = m_mandatory;
+			ret.SmSpecified = (m_sm != null);
+			if (m_sm != null)
+				ret.Sm = m_sm.Index;
+			return ret;
+		}
+
+		internal static string ToHex(int value)
+		{
+			return "#x" + value.ToString("X4");
+		}
+
 		public int BitLength
 		{
 			get

@@ -112,6 +112,22 @@ namespace ECATCfg
 			internal set { m_fullNameUnique = value; }
 		}
 
+		internal ENIFile.PdoTypeEntry GetENIEntry()
+		{
+			ENIFile.PdoTypeEntry ret = new ENIFile.PdoTypeEntry();
+			ret.Index = new ENIFile.EntryTypeIndex();
+			ret.Index.Value = ECATPDO.ToHex(m_index);
+			ret.BitLen = m_bitLen;
+			if (!IsPadding)
+			{
+				ret.SubIndex = m_subIndex.ToString();
+				ret.Name = new ENIFile.NameType[] { new ENIFile.NameType() };
+				ret.Name[0].Value = m_name;
+				ret.DataType = DataType;
+			}
+			return ret;
+		}
+
 		/// <summary>
 		/// The entry's variable in the master's process image, at ProcBitOffs.
 		/// </summary>

@@ -403,6 +403,9 @@ namespace ECATCfg
 			set { SetProperty(ref m_sync1Enable, value); }
 		}
 
+		/// <summary>
+		/// In microseconds, as Sync1ShiftTime; 0 takes the value of the device description.
+		/// </summary>
 		public int Sync1CycleTime
 		{
 			get { return m_sync1CycleTime; }
@@ -415,14 +418,67 @@ namespace ECATCfg
 			set { SetProperty(ref m_sync1ShiftTime, value); }
 		}
 
+		/// <summary>
+		/// The cycle time (microseconds) of the fastest task the slave's sync units are
+		/// exchanged in; taskCycleTime is the one of the task of unassigned sync units.
+		/// </summary>
 		internal int GetSUCycleTimeForDC(int taskCycleTime)
 		{
-			throw new NotImplementedException("[E] ECATSlave.GetSUCycleTimeForDC");
+			int ret = Int32.MaxValue;
+			foreach (ECATSyncUnitAssign assign in m_syncUnitAssignList)
+				ret = Math.Min(ret, (assign.Task != null) ? assign.Task.CycleTime : taskCycleTime);
+			return ret;
 		}
 
+		ECATSyncUnitAssign GetSyncUnitAssign(int su)
+		{
+			return m_syncUnitAssignList[(su < m_syncUnitAssignList.Count) ? su : 0];
+		}
+
+		/// <summary>
+		/// The DC operation mode of the description: the first that activates the sync signals.
+		/// </summary>
+		ESIFile.DeviceTypeDCOpMode GetDCOpMode()
+		{
+			ESIFile.DeviceTypeDC dc = m_template.ESIDevice.Dc;
+			if (dc == null || dc.OpMode == null)
+				return null;
+			return dc.OpMode.FirstOrDefault(item => Utils.FromHexDec(item.AssignActivate) != 0);
+		}
+
+		/// <summary>
+		/// The SYNC timings in ns, from the cycle time and the inputs shift time (ns) and the
+		/// DC operation mode: SYNC0 runs at the cycle time times the mode's factor (a negative
+		/// factor divides; without a factor the mode's own cycle time, if any) and is shifted by
+		/// the mode's shift, plus the inputs shift time for an input shift. SYNC1 (when enabled)
+		/// takes Sync1CycleTime and Sync1ShiftTime, or where they are 0 the mode's (its cycle
+		/// factor multiplies the SYNC0 cycle).
+		/// </summary>
 		internal void CalcDCTimings(int cycleTime, int shiftTime, out int sync0CycleTime, out int sync0ShiftTime, out int sync1CycleTime, out int sync1ShiftTime)
 		{
-			throw new NotImplementedException("[E] ECATSlave.CalcDCTimings");
+			ESIFile.DeviceTypeDCOpMode opMode = GetDCOpMode();
+			sync0CycleTime = cycleTime;
+			sync0ShiftTime = 0;
+			sync1CycleTime = 0;
+			sync1ShiftTime = 0;
+			if (opMode != null && opMode.CycleTimeSync0 != null)
+			{
+				int factor = opMode.CycleTimeSync0.FactorSpecified ? opMode.CycleTimeSync0.Factor : 0;
+				if (factor != 0)
+					sync0CycleTime = (factor > 0) ? cycleTime * factor : cycleTime / -factor;
+				else if (opMode.CycleTimeSync0.Value != 0)
+					sync0CycleTime = opMode.CycleTimeSync0.Value;
+			}
+			if (opMode != null && opMode.ShiftTimeSync0 != null)
+				sync0ShiftTime = opMode.ShiftTimeSync0.Value + ((opMode.ShiftTimeSync0.InputSpecified && opMode.ShiftTimeSync0.Input) ? shiftTime : 0);
+			if (!m_sync1Enable)
+				return;
+			sync1CycleTime = Utils.us2ns(m_sync1CycleTime);
+			sync1ShiftTime = Utils.us2ns(m_sync1ShiftTime);
+			if (sync1CycleTime == 0 && opMode != null && opMode.CycleTimeSync1 != null)
+				sync1CycleTime = opMode.CycleTimeSync1.FactorSpecified ? sync0CycleTime * opMode.CycleTimeSync1.Factor : opMode.CycleTimeSync1.Value;
+			if (sync1ShiftTime == 0 && opMode != null && opMode.ShiftTimeSync1 != null)
+				sync1ShiftTime = opMode.ShiftTimeSync1.Value;
 		}
 		#endregion sync units and DC
 
@@ -557,19 +613,255 @@ namespace ECATCfg
 			return len;
 		}
 
+		/// <summary>
+		/// The PDOs in the order of their data: by sync manager, in list order within one.
+		/// </summary>
 		internal List<ECATPDO> GetSortedPDOList()
 		{
-			throw new NotImplementedException("[E] ECATSlave.GetSortedPDOList");
+			return m_PDOs.OrderBy(item => (item.Sm != null) ? item.Sm.Index : Int32.MaxValue).ToList();
 		}
 
+		/// <summary>
+		/// Adds a section for each process data FMMU with data, in the task and sync unit its
+		/// sync unit is assigned to (unassigned: lowestTask and the default sync unit), read by
+		/// LRW or, when the device asks for it, LRD/LWR; and the mailbox state FMMUs to
+		/// allocFmmus. Allocations of an earlier generation are cleared.
+		/// </summary>
 		internal void GetAllocationUnits(ECATTask lowestTask, List<ENIFrameAllocItem> cyclicCmds, List<ECATFmmu> allocFmmus)
 		{
-			throw new NotImplementedException("[E] ECATSlave.GetAllocationUnits");
+			ESIFile.DeviceTypeType type = m_template.ESIDevice.Type;
+			foreach (ECATFmmu fmmu in m_fmmus)
+			{
+				fmmu.SetStartAddress(0, 0);
+				if (fmmu.Type == ECATFmmuType.MBoxState)
+				{
+					if (fmmu.Sm != null)
+						allocFmmus.Add(fmmu);
+					continue;
+				}
+				if (fmmu.BitLength == 0)
+					continue;
+				ECATSyncUnitAssign assign = GetSyncUnitAssign(fmmu.Su);
+				ENIFrameAllocItem item = new ENIFrameAllocItem();
+				item.task = assign.Task ?? lowestTask;
+				item.syncUnit = assign.SyncUnit ?? ECATSyncUnit.s_defaultSyncUnit;
+				item.isRead = (fmmu.Type == ECATFmmuType.Inputs);
+				item.cmd = (type.UseLrdLwrSpecified && type.UseLrdLwr) ? (item.isRead ? ECATCmd.LRD : ECATCmd.LWR) : ECATCmd.LRW;
+				item.slave = this;
+				item.fmmu = fmmu;
+				item.order = cyclicCmds.Count;
+				cyclicCmds.Add(item);
+			}
 		}
 
+		static ENIFile.ECatCmdType ENIInitCmd(ENIFile.TransitionType transition, string comment, ECATCmd cmd, UInt16 adp, ESCReg ado, object dataOrLength)
+		{
+			return new ENIFile.ECatCmdType(new ENIFile.TransitionType[] { transition }, comment, (int)cmd, adp, (int)ado, 1, 3, dataOrLength);
+		}
+
+		/// <summary>
+		/// Reads an EEPROM word (len bytes from the EEPROM data register) and, for a check,
+		/// validates it against value (equal, or equal or greater).
+		/// </summary>
+		void AddEEPROMReadCmds(List<ENIFile.ECatCmdType> cmds, string name, EEPROMRegs word, int len, UInt32 value, bool check, bool orGreater, bool always)
+		{
+			if (!check && !always)
+				return;
+			cmds.Add(ENIInitCmd(ENIFile.TransitionType.IP, "read " + name, ECATCmd.FPWR, m_physAddr, ESCReg.EEPROMCtrlStat, new byte[] { 0, 1, (byte)word, 0, 0, 0 }));
+			cmds.Add(new ENIFile.ECatCmdType(new ENIFile.TransitionType[] { ENIFile.TransitionType.IP }, (check ? "check " : "read ") + name, (int)ECATCmd.FPRD, m_physAddr, (int)ESCReg.EEPROMData, 1, 3, len,
+				check ? BitConverter.GetBytes(value).Take(len).ToArray() : null, null, check ? 100 : 0, ENIFile.ECatCmdTypeRequires.cycle, orGreater ? ENIFile.ECatCmdTypeValidateType.GE : ENIFile.ECatCmdTypeValidateType.EQ));
+		}
+
+		/// <summary>
+		/// The slave's entry of the ENI: Info, ProcessData (sync managers, PDOs, the process image
+		/// bits of its FMMUs), Mailbox (with the CoE init commands), the init commands of the
+		/// state machine (address, identity checks from the description's Check attributes or,
+		/// with alwaysReadIdentInfo, reads, sync managers, FMMUs, DC), DC, PreviousPort and, for
+		/// the first slave of a hot-connect group, HotConnect. cycleTime is the one of the task
+		/// of unassigned sync units (microseconds), inputShiftTime in ns. Must follow the
+		/// allocation of the FMMUs (GetAllocationUnits and ENIFrameAllocator).
+		/// </summary>
 		internal ENIFile.EtherCATConfigConfigSlave GenerateENISlaveCfg(bool isRefClock, int cycleTime, int inputShiftTime, bool alwaysReadIdentInfo)
 		{
-			throw new NotImplementedException("[E] ECATSlave.GenerateENISlaveCfg");
+			ESIFile.EtherCATInfoDescriptionsDevice dev = m_template.ESIDevice;
+			ENIFile.EtherCATConfigConfigSlave cfg = new ENIFile.EtherCATConfigConfigSlave();
+			ENIFile.EtherCATConfigConfigSlaveInfo info = new ENIFile.EtherCATConfigConfigSlaveInfo();
+			cfg.Info = info;
+			info.Name = m_name;
+			info.PhysAddr = m_physAddr;
+			info.AutoIncAddr = m_autoIncrAddr;
+			info.Physics = dev.Physics;
+			info.VendorId = (int)m_template.VendorID;
+			info.ProductCode = (int)m_template.ProductCode;
+			info.RevisionNo = (int)m_template.RevisionNo;
+			info.SerialNo = Utils.FromHexDec(dev.Type.SerialNo);
+			info.ProductRevision = m_template.Caption;
+			if (m_checkIdentification)
+			{
+				info.Identification = new ENIFile.EtherCATConfigConfigSlaveInfoIdentification();
+				info.Identification.Ado = m_identificationAdo.ToString();
+			}
+
+			ECATHotConnectGroup grp = GetParentHotConnectGroup();
+			if (grp != null && grp.GetFirstEnabledSlave() == this)
+			{
+				List<ECATSlave> members = new List<ECATSlave>();
+				grp.GetAllEnabledSlaves(members);
+				cfg.HotConnect = new ENIFile.EtherCATConfigConfigSlaveHotConnect();
+				cfg.HotConnect.GroupName = grp.Name;
+				cfg.HotConnect.GroupMemberCnt = members.Count(item => !item.Invisible);
+				if (m_checkIdentification)
+					cfg.HotConnect.IdentifyCmd = new ENIFile.ECatCmdType[] { ENIInitCmd(ENIFile.TransitionType.IP, "read identification", ECATCmd.APRD, m_autoIncrAddr, (ESCReg)m_identificationAdo, 2) };
+			}
+			if (Invisible)
+				return cfg; // hot-connect box: no device
+
+			ECATPortNum prevPortNum;
+			int prevPhysAddr;
+			GetPreviousPort(out prevPortNum, out prevPhysAddr);
+			if (prevPortNum != ECATPortNum.Invalid)
+			{
+				ENIFile.EtherCATConfigConfigSlavePreviousPort prev = new ENIFile.EtherCATConfigConfigSlavePreviousPort();
+				prev.Port = prevPortNum.ToString();
+				prev.PhysAddr = prevPhysAddr;
+				cfg.PreviousPort = new ENIFile.EtherCATConfigConfigSlavePreviousPort[] { prev };
+			}
+
+			// process data: the bits of each allocated FMMU start at the process image offset of
+			// its first entry
+			List<ECATPDO> sortedPDOs = GetSortedPDOList();
+			List<ENIFile.EtherCATConfigConfigSlaveProcessDataSend> send = new List<ENIFile.EtherCATConfigConfigSlaveProcessDataSend>();
+			List<ENIFile.EtherCATConfigConfigSlaveProcessDataRecv> recv = new List<ENIFile.EtherCATConfigConfigSlaveProcessDataRecv>();
+			foreach (ECATFmmu fmmu in m_fmmus)
+			{
+				if (fmmu.Type == ECATFmmuType.MBoxState || !fmmu.IsAllocated)
+					continue;
+				List<ECATSyncManager> smList = fmmu.GetEffectiveSmList();
+				int bitStart = (int)sortedPDOs.Where(item => smList.Contains(item.Sm)).SelectMany(item => item.PDOEntriesList).First().ProcBitOffs;
+				if (fmmu.Type == ECATFmmuType.Outputs)
+				{
+					ENIFile.EtherCATConfigConfigSlaveProcessDataSend item = new ENIFile.EtherCATConfigConfigSlaveProcessDataSend();
+					item.BitStart = bitStart;
+					item.BitLength = (int)fmmu.BitLength;
+					send.Add(item);
+				}
+				else
+				{
+					ENIFile.EtherCATConfigConfigSlaveProcessDataRecv item = new ENIFile.EtherCATConfigConfigSlaveProcessDataRecv();
+					item.BitStart = bitStart;
+					item.BitLength = (int)fmmu.BitLength;
+					recv.Add(item);
+				}
+			}
+			if (m_syncManagers.Count != 0 || m_PDOs.Count != 0)
+			{
+				ENIFile.EtherCATConfigConfigSlaveProcessData pd = new ENIFile.EtherCATConfigConfigSlaveProcessData();
+				cfg.ProcessData = pd;
+				pd.Send = (send.Count != 0) ? send.ToArray() : null;
+				pd.Recv = (recv.Count != 0) ? recv.ToArray() : null;
+				foreach (ECATSyncManager sm in m_syncManagers)
+				{
+					if (sm.Index > 15)
+						break;
+					ENIFile.SyncManagerSettings settings = new ENIFile.SyncManagerSettings();
+					settings.Type = (ENIFile.SyncManagerSettingsType)Enum.Parse(typeof(ENIFile.SyncManagerSettingsType), sm.Type.ToString());
+					settings.DefaultSize = sm.Length;
+					settings.DefaultSizeSpecified = true;
+					settings.StartAddress = sm.StartAddress;
+					settings.ControlByte = sm.ControlByte;
+					settings.Enable = sm.Enable;
+					settings.Pdo = m_PDOs.Where(item => item.Sm == sm).Select(item => item.Index).ToArray();
+					typeof(ENIFile.EtherCATConfigConfigSlaveProcessData).GetProperty("Sm" + sm.Index).SetValue(pd, settings);
+				}
+				pd.Items = m_PDOs.Select(item => item.GetENIPdo()).ToArray();
+				pd.ItemsElementName = m_PDOs.Select(item => (item.Direction == ECATPDODirection.Rx) ? ENIFile.ItemsChoiceType1.RxPdo : ENIFile.ItemsChoiceType1.TxPdo).ToArray();
+			}
+
+			ECATSyncManager mbxOut = m_syncManagers.Find(item => item.Type == ECATSyncManType.MBoxOut);
+			ECATSyncManager mbxIn = m_syncManagers.Find(item => item.Type == ECATSyncManType.MBoxIn);
+			ECATFmmu mbxState = m_fmmus.Find(item => item.Type == ECATFmmuType.MBoxState && item.IsAllocated);
+			if (dev.Mailbox != null && mbxOut != null && mbxIn != null)
+			{
+				ENIFile.EtherCATConfigConfigSlaveMailbox mbx = new ENIFile.EtherCATConfigConfigSlaveMailbox();
+				cfg.Mailbox = mbx;
+				mbx.DataLinkLayer = dev.Mailbox.DataLinkLayer;
+				mbx.Send = new ENIFile.EtherCATConfigConfigSlaveMailboxSend();
+				mbx.Send.Start = mbxOut.StartAddress;
+				mbx.Send.Length = mbxOut.Length;
+				mbx.Recv = new ENIFile.EtherCATConfigConfigSlaveMailboxRecv();
+				mbx.Recv.Start = mbxIn.StartAddress;
+				mbx.Recv.Length = mbxIn.Length;
+				if (mbxState != null)
+				{
+					mbx.Recv.StatusBitAddr = (int)mbxState.StartBitAddress;
+					mbx.Recv.StatusBitAddrSpecified = true;
+				}
+				string[] protocols = { "AoE", "EoE", "CoE", "FoE", "SoE", "VoE" };
+				object[] protocolElems = { dev.Mailbox.AoE, dev.Mailbox.EoE, dev.Mailbox.CoE, dev.Mailbox.FoE, dev.Mailbox.SoE, dev.Mailbox.VoE };
+				mbx.Protocol = protocols.Where((item, i) => protocolElems[i] != null).ToArray();
+				if (IsCoESupported)
+				{
+					mbx.CoE = new ENIFile.EtherCATConfigConfigSlaveMailboxCoE();
+					if (m_coeInitCmds.Count != 0)
+						mbx.CoE.InitCmds = m_coeInitCmds.Select(item => item.GetENICoeInitCmd()).ToArray();
+				}
+			}
+
+			// init commands: address, identity, mailbox sync managers and state FMMU (IP), then
+			// the process data sync managers and FMMUs and DC (PS)
+			List<ENIFile.ECatCmdType> cmds = new List<ENIFile.ECatCmdType>();
+			cmds.Add(ENIInitCmd(ENIFile.TransitionType.IP, "set slave address", ECATCmd.APWR, m_autoIncrAddr, ESCReg.PhysAddr, BitConverter.GetBytes(m_physAddr)));
+			ESIFile.DeviceTypeType type = dev.Type;
+			bool checkProduct = !type.CheckProductCodeSpecified || type.CheckProductCode != ESIFile.DeviceTypeTypeCheckProductCode.NONE;
+			string checkRev = type.CheckRevisionNoSpecified ? type.CheckRevisionNo.ToString() : "NONE";
+			AddEEPROMReadCmds(cmds, "vendor id", EEPROMRegs.VendorId, 4, m_template.VendorID, checkProduct, false, alwaysReadIdentInfo);
+			AddEEPROMReadCmds(cmds, "product code", EEPROMRegs.ProductCode, 4, m_template.ProductCode, checkProduct, false, alwaysReadIdentInfo);
+			if (checkRev.StartsWith("LW"))
+				AddEEPROMReadCmds(cmds, "revision number", EEPROMRegs.RevisionNo_LW, 2, m_template.RevisionNo, true, checkRev.EndsWith("_OR_G"), true);
+			else if (checkRev.StartsWith("HW"))
+				AddEEPROMReadCmds(cmds, "revision number", EEPROMRegs.RevisionNo_HW, 2, m_template.RevisionNo >> 16, true, checkRev.EndsWith("_OR_G"), true);
+			else
+				AddEEPROMReadCmds(cmds, "revision number", EEPROMRegs.RevisionNo, 4, m_template.RevisionNo, checkRev != "NONE", checkRev.EndsWith("_OR_G"), alwaysReadIdentInfo);
+			AddEEPROMReadCmds(cmds, "serial number", EEPROMRegs.SerialNo, 4, (UInt32)info.SerialNo, type.CheckSerialNoSpecified && type.CheckSerialNo == ESIFile.DeviceTypeTypeCheckSerialNo.EQ, false, alwaysReadIdentInfo);
+			foreach (bool mailbox in new bool[] { true, false })
+			{
+				ENIFile.TransitionType transition = mailbox ? ENIFile.TransitionType.IP : ENIFile.TransitionType.PS;
+				foreach (ECATSyncManager sm in m_syncManagers)
+					if (sm.IsMailbox == mailbox && sm.Length != 0)
+						cmds.Add(ENIInitCmd(transition, "set sm " + sm.Index, ECATCmd.FPWR, m_physAddr, ESCReg.SM0 + sm.Index * 8, sm.GetRegisters()));
+				foreach (ECATFmmu fmmu in m_fmmus)
+					if ((fmmu.Type == ECATFmmuType.MBoxState) == mailbox && fmmu.IsAllocated)
+						cmds.Add(ENIInitCmd(transition, "set fmmu " + fmmu.Index, ECATCmd.FPWR, m_physAddr, ESCReg.FMMU0 + fmmu.Index * 16, fmmu.GetRegisters()));
+			}
+
+			ESIFile.DeviceTypeDCOpMode opMode = GetDCOpMode();
+			if (dev.Dc != null || isRefClock)
+			{
+				cfg.DC = new ENIFile.EtherCATConfigConfigSlaveDC();
+				cfg.DC.PotentialReferenceClock = (dev.Dc != null);
+				cfg.DC.ReferenceClock = isRefClock;
+				cfg.DC.ReferenceClockSpecified = true;
+			}
+			if (m_DCEnabled && Master.DCSupported && opMode != null)
+			{
+				int sync0CycleTime, sync0ShiftTime, sync1CycleTime, sync1ShiftTime;
+				CalcDCTimings(Utils.us2ns(GetSUCycleTimeForDC(cycleTime)), inputShiftTime, out sync0CycleTime, out sync0ShiftTime, out sync1CycleTime, out sync1ShiftTime);
+				// the SYNC1 register holds the time from a SYNC0 pulse to the SYNC1 pulse
+				int sync1Reg = m_sync1Enable ? Math.Max(sync1CycleTime - sync0CycleTime, 0) + sync1ShiftTime : 0;
+				cfg.DC.CycleTime0 = sync0CycleTime;
+				cfg.DC.CycleTime0Specified = true;
+				cfg.DC.CycleTime1 = sync1Reg;
+				cfg.DC.CycleTime1Specified = m_sync1Enable;
+				cfg.DC.ShiftTime = sync0ShiftTime;
+				cfg.DC.ShiftTimeSpecified = true;
+				cmds.Add(ENIInitCmd(ENIFile.TransitionType.PS, "set sync0 cycle time", ECATCmd.FPWR, m_physAddr, ESCReg.Sync0CycleTime, BitConverter.GetBytes(sync0CycleTime)));
+				if (m_sync1Enable)
+					cmds.Add(ENIInitCmd(ENIFile.TransitionType.PS, "set sync1 cycle time", ECATCmd.FPWR, m_physAddr, ESCReg.Sync1CycleTime, BitConverter.GetBytes(sync1Reg)));
+				int activate = Utils.FromHexDec(opMode.AssignActivate) | (m_sync1Enable ? 0x400 : 0);
+				cmds.Add(ENIInitCmd(ENIFile.TransitionType.PS, "activate dc sync", ECATCmd.FPWR, m_physAddr, ESCReg.CyclicUnitCtrl, new byte[] { (byte)activate, (byte)(activate >> 8) }));
+			}
+			cfg.InitCmds = cmds.ToArray();
+			return cfg;
 		}
 		#endregion process data and ENI
 
