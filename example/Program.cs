@@ -62,7 +62,7 @@ namespace Example
 			Console.WriteLine("Imported {0} device template(s) from {1}", factory.ImportESI(args[0], new TakeAllFilter()), args[0]);
 
 			ECATPrj project = factory.CreateProject();
-			for (int i = 3; i < args.Length - 1; i += 2)
+			for (int i = 3; i < args.Length - 1; i++)
 			{
 				if (args[i] == "--master")
 					masterName = args[i + 1];

@@ -31,7 +31,10 @@ namespace Tests.ECATCfgTests
         [Fact]
         public void ConnectsInEachModeAndFailsWhenNotConnected()
         {
-            var m = new Host().Master;
+            var host = new Host();
+            var m = host.Master;
+            host.Add(m.SlavesList, "TC100").PhysAddr = 7;
+            m.UpdateSlaveAddresses();
             Network(Coupler);
             Assert.Equal((int)ECATOnlineResult.NotConnected, Code(() => m.GetMasterState()));
             Assert.Equal((int)ECATOnlineResult.NotConnected, Code(() => m.ReadReg(0, 0x10, 2)));
@@ -44,11 +47,13 @@ namespace Tests.ECATCfgTests
             Assert.Equal(new Version(1, 1, 0, 0), m.GetServerVersion());
             Assert.Equal(1001ul, m.ReadReg(0, 0x10, 2));
 
-            // local and gateway pass the master's ENI file (WriteENIForLocalMaster needs issue [E]; here it is empty)
+            // local and gateway pass the master's ENI file, whose PhysAddr the runtime takes
+            Assert.Equal(ECATErrorCode.OK, m.WriteENIForLocalMaster().Code);
             Assert.Equal(ECATOnlineResult.Ok, m.OnlineConnect(ECATOnlineMode.ecatOnlineGateway, "127.0.0.1:6000"));
+            Assert.Equal(7ul, m.ReadReg(0, 0x10, 2));
             m.OnlineMode = ECATOnlineMode.ecatOnlineLocal;
             Assert.Equal(ECATOnlineResult.Ok, m.OnlineConnect(ECATOnlineMode.ecatOnlineLocal, "0"));
-            Assert.True(m.IsOnlineConnected);
+            Assert.Equal(7ul, m.ReadReg(0, 0x10, 2));
             Assert.Equal(ECATOnlineResult.Ok, m.OnlineDisconnect());
             Assert.Equal((int)ECATOnlineResult.NotConnected, Code(() => m.GetServerVersion()));
         }
