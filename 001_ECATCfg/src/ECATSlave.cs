@@ -77,6 +77,9 @@ namespace ECATCfg
 		int m_prevPhysAddr = -1;
 		ECATPortNum m_topologyPrevPortNum = ECATPortNum.Invalid;
 		string m_topologyPrevName;
+
+		[DataMember(Name = "Slots")]
+		List<ECATSlot> m_slots;
 		#endregion attributes
 
 		/// <summary>
@@ -96,6 +99,7 @@ namespace ECATCfg
 					m_subNetworks.Add(new ECATSlavesList(port.PortNum, this));
 			}
 			m_syncUnitAssignList = CreateSyncUnitAssignList();
+			InitSlots(null);
 		}
 
 		private ECATSlave(ECATSlave src, ECATSlavesList newParent, SlaveCloneType cloneType)
@@ -131,6 +135,7 @@ namespace ECATCfg
 			}
 			else
 				m_syncUnitAssignList = CreateSyncUnitAssignList();
+			InitSlots(cloneType.HasFlag(SlaveCloneType.IncludePDOs) ? src : null);
 		}
 
 		/// <summary>
@@ -440,14 +445,77 @@ namespace ECATCfg
 			get { return m_template.ESIDevice.Mailbox != null && m_template.ESIDevice.Mailbox.CoE != null; }
 		}
 
+		/// <summary>
+		/// The objects of the template's profiles (a DictionaryFile is read from the EDS file
+		/// beside the template), then those of the modules assigned to the slots, in slot order,
+		/// with the slots' index increments.
+		/// </summary>
 		public ECATDictObject[] GetDictObjects(ECATDictObjectFilter filter)
 		{
-			throw new NotImplementedException("[F] ECATSlave.GetDictObjects");
+			List<ECATDictObject> list = new List<ECATDictObject>();
+			if (m_template.ESIDevice.Profile != null)
+			{
+				foreach (ESIFile.DeviceTypeProfile profile in m_template.ESIDevice.Profile)
+				{
+					if (profile.Item is string)
+					{
+						EDS.EDSFile eds = ReadDictionaryFile((string)profile.Item);
+						ECATDictObject.AppendDictObjectsListFromEDS(list, filter, eds.MandatoryObjects);
+						ECATDictObject.AppendDictObjectsListFromEDS(list, filter, eds.OptionalObjects);
+						ECATDictObject.AppendDictObjectsListFromEDS(list, filter, eds.ManufacturerObjects);
+					}
+					else
+					{
+						List<ECATDictObject> objs = ECATDictObject.GetDictObjectsList(profile, filter, null);
+						if (objs != null)
+							list.AddRange(objs);
+					}
+				}
+			}
+			foreach (ECATSlot slot in m_slots)
+			{
+				List<ECATDictObject> objs = slot.GetDictObjectsList(filter);
+				if (objs != null)
+					list.AddRange(objs);
+			}
+			return list.ToArray();
 		}
 
+		/// <summary>
+		/// The first object with this index and subindex (null for an object without subindex)
+		/// in the order of GetDictObjects, or null.
+		/// </summary>
 		public ECATDictObject FindDictObject(int index, int? subindex)
 		{
-			throw new NotImplementedException("[F] ECATSlave.FindDictObject");
+			if (m_template.ESIDevice.Profile != null)
+			{
+				foreach (ESIFile.DeviceTypeProfile profile in m_template.ESIDevice.Profile)
+				{
+					ECATDictObject obj = null;
+					if (profile.Item is string)
+					{
+						EDS.EDSObject edsObj = ReadDictionaryFile((string)profile.Item).FindDictObject((ushort)index, (ushort?)subindex);
+						if (edsObj != null)
+							obj = new ECATDictObject(edsObj);
+					}
+					else
+						obj = ECATDictObject.FindDictObject(profile, index, subindex, null);
+					if (obj != null)
+						return obj;
+				}
+			}
+			foreach (ECATSlot slot in m_slots)
+			{
+				ECATDictObject obj = slot.FindDictObject(index, subindex);
+				if (obj != null)
+					return obj;
+			}
+			return null;
+		}
+
+		EDS.EDSFile ReadDictionaryFile(string fileName)
+		{
+			return new EDS.EDSFile(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(m_template.FullFileName), fileName));
 		}
 
 		public bool AddCoeInitCmd(ECATCoeInitCmd initCmd)
@@ -455,13 +523,60 @@ namespace ECATCfg
 			throw new NotImplementedException("[F] ECATSlave.AddCoeInitCmd");
 		}
 
+		/// <summary>
+		/// Each slot of the template is there as often as its MaxInstances says, numbered in
+		/// template order; a new slave gets each slot's default module.
+		/// </summary>
+		void InitSlots(ECATSlave src)
+		{
+			m_slots = new List<ECATSlot>();
+			if (src != null)
+			{
+				foreach (ECATSlot slot in src.m_slots)
+					m_slots.Add(slot.Clone(this));
+				return;
+			}
+			ESIFile.SlotType[] esiSlots = m_template.GetESISlots();
+			if (esiSlots == null)
+				return;
+			for (int i = 0; i < esiSlots.Length; i++)
+			{
+				for (int n = Utils.FromHexDec(esiSlots[i].MaxInstances); n > 0; n--)
+					m_slots.Add(new ECATSlot(this, m_slots.Count, i));
+			}
+			foreach (ECATSlot slot in m_slots)
+				slot.AssignedModuleIdent = slot.GetDefaultModuleIdent();
+		}
+
+		[ComVisible(false)]
+		public ReadOnlyCollection<ECATSlot> Slots
+		{
+			get { return m_slots.AsReadOnly(); }
+		}
+
 		public int SlotsCount
+		{
+			get { return m_slots.Count; }
+		}
+
+		/// <summary>
+		/// The slots by slot group, in the order the groups first appear; slots of no group form
+		/// the group -1.
+		/// </summary>
+		public ECATSlotGroup[] SlotGroups
 		{
 			get
 			{
-				if (m_template.GetESISlots() == null)
-					return 0;
-				throw new NotImplementedException("[F] ECATSlave.SlotsCount");
+				ESIFile.DeviceTypeSlotsSlotGroupData[] groupsData = (m_template.ESIDevice.Slots != null) ? m_template.ESIDevice.Slots.SlotGroupData : null;
+				string pctPath = System.IO.Path.GetDirectoryName(m_template.FullFileName) + System.IO.Path.DirectorySeparatorChar;
+				List<ECATSlotGroup> groups = new List<ECATSlotGroup>();
+				foreach (ECATSlot slot in m_slots)
+				{
+					int group = slot.SlotGroup;
+					if (!groups.Exists(item => item.Index == group))
+						groups.Add(new ECATSlotGroup(group, groupsData, m_slots.FindAll(item => item.SlotGroup == group).ToArray(), pctPath));
+				}
+				return groups.ToArray();
 			}
 		}
 
@@ -470,9 +585,13 @@ namespace ECATCfg
 		/// </summary>
 		internal ECATSlot ValidateSlots()
 		{
-			if (m_template.GetESISlots() == null)
-				return null;
-			throw new NotImplementedException("[F] ECATSlave.ValidateSlots");
+			foreach (ECATSlot slot in m_slots)
+			{
+				List<ECATSlot> instances = m_slots.FindAll(item => item.ESISlotIdx == slot.ESISlotIdx);
+				if (instances.FindAll(item => item.HasAssignedModule()).Count < slot.MinInstances)
+					return instances.Find(item => !item.HasAssignedModule());
+			}
+			return null;
 		}
 
 		/// <summary>
