@@ -949,9 +949,16 @@ namespace ECATCfg
 			return new EDS.EDSFile(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(m_template.FullFileName), fileName));
 		}
 
+		/// <summary>
+		/// Adds a CoE init command (e.g. made from a dictionary object); false when the slave
+		/// already has one for the same index and subindex.
+		/// </summary>
 		public bool AddCoeInitCmd(ECATCoeInitCmd initCmd)
 		{
-			throw new NotImplementedException("[F] ECATSlave.AddCoeInitCmd");
+			if (m_coeInitCmds.Exists(item => item.Index == initCmd.Index && item.SubIndex == initCmd.SubIndex))
+				return false;
+			InsertCoeInitCmd(initCmd);
+			return true;
 		}
 
 		/// <summary>
@@ -1030,17 +1037,42 @@ namespace ECATCfg
 		/// </summary>
 		internal void ClearSubDevices()
 		{
-			throw new NotImplementedException("[F] ECATSlave.ClearSubDevices");
+			foreach (ECATSlot slot in m_slots)
+				slot.AssignedModuleIdent = 0;
+			RemovePDOs(item => true);
 		}
 
+		/// <summary>
+		/// Brings the module's PDOs and CoE init commands, with the slot's increments, into the
+		/// slave.
+		/// </summary>
 		internal void AddModule(ESIFile.ModuleType esiModule, ECATSlot slot)
 		{
-			throw new NotImplementedException("[F] ECATSlave.AddModule");
+			if (esiModule.RxPdo != null)
+				foreach (ESIFile.PdoType esiPdo in esiModule.RxPdo)
+					AddPDO(new ECATPDO(this, esiPdo, ECATPDODirection.Rx, slot));
+			if (esiModule.TxPdo != null)
+				foreach (ESIFile.PdoType esiPdo in esiModule.TxPdo)
+					AddPDO(new ECATPDO(this, esiPdo, ECATPDODirection.Tx, slot));
+			if (esiModule.Mailbox != null && esiModule.Mailbox.CoE != null && esiModule.Mailbox.CoE.InitCmd != null)
+				foreach (ESIFile.ModuleTypeMailboxCoEInitCmd esiCmd in esiModule.Mailbox.CoE.InitCmd)
+					InsertCoeInitCmd(new ECATCoeInitCmd(this, esiCmd, slot));
 		}
 
+		/// <summary>
+		/// Takes out the PDOs of the slot and the CoE init commands on the objects the module's
+		/// commands write in that slot.
+		/// </summary>
 		internal void RemoveModule(ESIFile.ModuleType esiModule, ECATSlot slot)
 		{
-			throw new NotImplementedException("[F] ECATSlave.RemoveModule");
+			RemovePDOs(item => item.SlotIdx == slot.SlaveSlotIdx);
+			if (esiModule.Mailbox != null && esiModule.Mailbox.CoE != null && esiModule.Mailbox.CoE.InitCmd != null)
+				foreach (ESIFile.ModuleTypeMailboxCoEInitCmd esiCmd in esiModule.Mailbox.CoE.InitCmd)
+				{
+					int index = ECATCoeInitCmd.CalcCmdIndex(esiCmd, slot);
+					int subIndex = Utils.FromHexDec(esiCmd.SubIndex);
+					RemoveCoeInitCmds(item => item.Index == index && item.SubIndex == subIndex);
+				}
 		}
 		#endregion dictionary, slots and modules
 
