@@ -90,6 +90,9 @@ namespace ECATCfg
 
 		[DataMember(Name = "CoeInitCmds")]
 		List<ECATCoeInitCmd> m_coeInitCmds;
+
+		[DataMember(Name = "Slots")]
+		List<ECATSlot> m_slots;
 		#endregion attributes
 
 		/// <summary>
@@ -110,6 +113,7 @@ namespace ECATCfg
 			}
 			m_syncUnitAssignList = CreateSyncUnitAssignList();
 			CreateProcessData(null);
+			InitSlots(null);
 		}
 
 		private ECATSlave(ECATSlave src, ECATSlavesList newParent, SlaveCloneType cloneType)
@@ -146,6 +150,7 @@ namespace ECATCfg
 			else
 				m_syncUnitAssignList = CreateSyncUnitAssignList();
 			CreateProcessData(cloneType.HasFlag(SlaveCloneType.IncludePDOs) ? src : null);
+			InitSlots(cloneType.HasFlag(SlaveCloneType.IncludePDOs) ? src : null);
 		}
 
 		/// <summary>
@@ -871,28 +876,145 @@ namespace ECATCfg
 			get { return m_template.ESIDevice.Mailbox != null && m_template.ESIDevice.Mailbox.CoE != null; }
 		}
 
+		/// <summary>
+		/// The objects of the template's profiles (a DictionaryFile is read from the EDS file
+		/// beside the template), then those of the modules assigned to the slots, in slot order,
+		/// with the slots' index increments.
+		/// </summary>
 		public ECATDictObject[] GetDictObjects(ECATDictObjectFilter filter)
 		{
-			throw new NotImplementedException("[F] ECATSlave.GetDictObjects");
+			List<ECATDictObject> list = new List<ECATDictObject>();
+			if (m_template.ESIDevice.Profile != null)
+			{
+				foreach (ESIFile.DeviceTypeProfile profile in m_template.ESIDevice.Profile)
+				{
+					if (profile.Item is string)
+					{
+						EDS.EDSFile eds = ReadDictionaryFile((string)profile.Item);
+						ECATDictObject.AppendDictObjectsListFromEDS(list, filter, eds.MandatoryObjects);
+						ECATDictObject.AppendDictObjectsListFromEDS(list, filter, eds.OptionalObjects);
+						ECATDictObject.AppendDictObjectsListFromEDS(list, filter, eds.ManufacturerObjects);
+					}
+					else
+					{
+						List<ECATDictObject> objs = ECATDictObject.GetDictObjectsList(profile, filter, null);
+						if (objs != null)
+							list.AddRange(objs);
+					}
+				}
+			}
+			foreach (ECATSlot slot in m_slots)
+			{
+				List<ECATDictObject> objs = slot.GetDictObjectsList(filter);
+				if (objs != null)
+					list.AddRange(objs);
+			}
+			return list.ToArray();
 		}
 
+		/// <summary>
+		/// The first object with this index and subindex (null for an object without subindex)
+		/// in the order of GetDictObjects, or null.
+		/// </summary>
 		public ECATDictObject FindDictObject(int index, int? subindex)
 		{
-			throw new NotImplementedException("[F] ECATSlave.FindDictObject");
+			if (m_template.ESIDevice.Profile != null)
+			{
+				foreach (ESIFile.DeviceTypeProfile profile in m_template.ESIDevice.Profile)
+				{
+					ECATDictObject obj = null;
+					if (profile.Item is string)
+					{
+						EDS.EDSObject edsObj = ReadDictionaryFile((string)profile.Item).FindDictObject((ushort)index, (ushort?)subindex);
+						if (edsObj != null)
+							obj = new ECATDictObject(edsObj);
+					}
+					else
+						obj = ECATDictObject.FindDictObject(profile, index, subindex, null);
+					if (obj != null)
+						return obj;
+				}
+			}
+			foreach (ECATSlot slot in m_slots)
+			{
+				ECATDictObject obj = slot.FindDictObject(index, subindex);
+				if (obj != null)
+					return obj;
+			}
+			return null;
 		}
 
+		EDS.EDSFile ReadDictionaryFile(string fileName)
+		{
+			return new EDS.EDSFile(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(m_template.FullFileName), fileName));
+		}
+
+		/// <summary>
+		/// Adds a CoE init command (e.g. made from a dictionary object); false when the slave
+		/// already has one for the same index and subindex.
+		/// </summary>
 		public bool AddCoeInitCmd(ECATCoeInitCmd initCmd)
 		{
-			throw new NotImplementedException("[F] ECATSlave.AddCoeInitCmd");
+			if (m_coeInitCmds.Exists(item => item.Index == initCmd.Index && item.SubIndex == initCmd.SubIndex))
+				return false;
+			InsertCoeInitCmd(initCmd);
+			return true;
+		}
+
+		/// <summary>
+		/// Each slot of the template is there as often as its MaxInstances says, numbered in
+		/// template order; a new slave gets each slot's default module.
+		/// </summary>
+		void InitSlots(ECATSlave src)
+		{
+			m_slots = new List<ECATSlot>();
+			if (src != null)
+			{
+				foreach (ECATSlot slot in src.m_slots)
+					m_slots.Add(slot.Clone(this));
+				return;
+			}
+			ESIFile.SlotType[] esiSlots = m_template.GetESISlots();
+			if (esiSlots == null)
+				return;
+			for (int i = 0; i < esiSlots.Length; i++)
+			{
+				for (int n = Utils.FromHexDec(esiSlots[i].MaxInstances); n > 0; n--)
+					m_slots.Add(new ECATSlot(this, m_slots.Count, i));
+			}
+			foreach (ECATSlot slot in m_slots)
+				slot.AssignedModuleIdent = slot.GetDefaultModuleIdent();
+		}
+
+		[ComVisible(false)]
+		public ReadOnlyCollection<ECATSlot> Slots
+		{
+			get { return m_slots.AsReadOnly(); }
 		}
 
 		public int SlotsCount
 		{
+			get { return m_slots.Count; }
+		}
+
+		/// <summary>
+		/// The slots by slot group, in the order the groups first appear; slots of no group form
+		/// the group -1.
+		/// </summary>
+		public ECATSlotGroup[] SlotGroups
+		{
 			get
 			{
-				if (m_template.GetESISlots() == null)
-					return 0;
-				throw new NotImplementedException("[F] ECATSlave.SlotsCount");
+				ESIFile.DeviceTypeSlotsSlotGroupData[] groupsData = (m_template.ESIDevice.Slots != null) ? m_template.ESIDevice.Slots.SlotGroupData : null;
+				string pctPath = System.IO.Path.GetDirectoryName(m_template.FullFileName) + System.IO.Path.DirectorySeparatorChar;
+				List<ECATSlotGroup> groups = new List<ECATSlotGroup>();
+				foreach (ECATSlot slot in m_slots)
+				{
+					int group = slot.SlotGroup;
+					if (!groups.Exists(item => item.Index == group))
+						groups.Add(new ECATSlotGroup(group, groupsData, m_slots.FindAll(item => item.SlotGroup == group).ToArray(), pctPath));
+				}
+				return groups.ToArray();
 			}
 		}
 
@@ -901,9 +1023,13 @@ namespace ECATCfg
 		/// </summary>
 		internal ECATSlot ValidateSlots()
 		{
-			if (m_template.GetESISlots() == null)
-				return null;
-			throw new NotImplementedException("[F] ECATSlave.ValidateSlots");
+			foreach (ECATSlot slot in m_slots)
+			{
+				List<ECATSlot> instances = m_slots.FindAll(item => item.ESISlotIdx == slot.ESISlotIdx);
+				if (instances.FindAll(item => item.HasAssignedModule()).Count < slot.MinInstances)
+					return instances.Find(item => !item.HasAssignedModule());
+			}
+			return null;
 		}
 
 		/// <summary>
@@ -911,19 +1037,42 @@ namespace ECATCfg
 		/// </summary>
 		internal void ClearSubDevices()
 		{
-			if (m_template.GetESISlots() == null)
-				return;
-			throw new NotImplementedException("[F] ECATSlave.ClearSubDevices");
+			foreach (ECATSlot slot in m_slots)
+				slot.AssignedModuleIdent = 0;
+			RemovePDOs(item => true);
 		}
 
+		/// <summary>
+		/// Brings the module's PDOs and CoE init commands, with the slot's increments, into the
+		/// slave.
+		/// </summary>
 		internal void AddModule(ESIFile.ModuleType esiModule, ECATSlot slot)
 		{
-			throw new NotImplementedException("[F] ECATSlave.AddModule");
+			if (esiModule.RxPdo != null)
+				foreach (ESIFile.PdoType esiPdo in esiModule.RxPdo)
+					AddPDO(new ECATPDO(this, esiPdo, ECATPDODirection.Rx, slot));
+			if (esiModule.TxPdo != null)
+				foreach (ESIFile.PdoType esiPdo in esiModule.TxPdo)
+					AddPDO(new ECATPDO(this, esiPdo, ECATPDODirection.Tx, slot));
+			if (esiModule.Mailbox != null && esiModule.Mailbox.CoE != null && esiModule.Mailbox.CoE.InitCmd != null)
+				foreach (ESIFile.ModuleTypeMailboxCoEInitCmd esiCmd in esiModule.Mailbox.CoE.InitCmd)
+					InsertCoeInitCmd(new ECATCoeInitCmd(this, esiCmd, slot));
 		}
 
+		/// <summary>
+		/// Takes out the PDOs of the slot and the CoE init commands on the objects the module's
+		/// commands write in that slot.
+		/// </summary>
 		internal void RemoveModule(ESIFile.ModuleType esiModule, ECATSlot slot)
 		{
-			throw new NotImplementedException("[F] ECATSlave.RemoveModule");
+			RemovePDOs(item => item.SlotIdx == slot.SlaveSlotIdx);
+			if (esiModule.Mailbox != null && esiModule.Mailbox.CoE != null && esiModule.Mailbox.CoE.InitCmd != null)
+				foreach (ESIFile.ModuleTypeMailboxCoEInitCmd esiCmd in esiModule.Mailbox.CoE.InitCmd)
+				{
+					int index = ECATCoeInitCmd.CalcCmdIndex(esiCmd, slot);
+					int subIndex = Utils.FromHexDec(esiCmd.SubIndex);
+					RemoveCoeInitCmds(item => item.Index == index && item.SubIndex == subIndex);
+				}
 		}
 		#endregion dictionary, slots and modules
 
