@@ -3,7 +3,7 @@ using ECATCfg;
 namespace ECATCfgGUI
 {
     /// <summary>
-    /// A slave's name, address, identification, DC settings and sync unit assignment.
+    /// A slave's name, address, identification, DC settings, sync unit assignment and slots.
     /// </summary>
     internal class ECATSlaveCtrl : ECATObjectCtrl
     {
@@ -28,6 +28,9 @@ namespace ECATCfgGUI
                 TextColumn("Index", "Index", true),
                 ComboColumn("Sync unit", "SyncUnit", master?.SyncUnitsList, "Name"),
                 ComboColumn("Task", "Task", master?.TasksList, "TaskId"));
+            AddGrid("Slots", "treeSlots", slave.Slots,
+                TextColumn("Slot", "Name", true),
+                TextColumn("Module", "AssignedModuleName", true));
             ShowError(err);
         }
     }

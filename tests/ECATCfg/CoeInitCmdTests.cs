@@ -13,9 +13,6 @@ namespace Tests.ECATCfgTests
             using (var stream = File.OpenRead(Host.Data("ExampleIO.xml")))
                 info = (ESIFile.EtherCATInfo)new XmlSerializer(typeof(ESIFile.EtherCATInfo)).Deserialize(stream);
             var profile = info.Descriptions.Devices[1].Profile[0];
-            // the array object 0x1C13 left out: this is about init commands, not array elements
-            var dict = (ESIFile.DictionaryType)profile.Item;
-            dict.Objects = dict.Objects.Where(o => o.Type != "DT1C13").ToArray();
             var objs = ECATDictObject.GetDictObjectsList(profile, ECATDictObjectFilter.None, null);
             var factory = new ECATFactory();
 
