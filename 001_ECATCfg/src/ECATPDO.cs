@@ -155,12 +155,6 @@ namespace ECATCfg
 			get { return m_mandatory; }
 		}
 
-		[ComVisible(false)]
-		public IEnumerable<int> Excludes
-		{
-			get { return m_excludes; }
-		}
-
 		public int SlotIdx
 		{
 			get { return m_slotIdx; }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
@@ -55,31 +54,6 @@ namespace ECATCfg
 			m_masters.Add(master);
 			ModifiedFlag = true;
 			return master;
-		}
-
-		public bool RemoveMaster(ECATMaster master)
-		{
-			if (!m_masters.Remove(master))
-				return false;
-			master.Project = null;
-			ModifiedFlag = true;
-			return true;
-		}
-
-		public int MastersCount
-		{
-			get { return m_masters.Count; }
-		}
-
-		public ECATMaster GetMaster(int i)
-		{
-			return m_masters[i];
-		}
-
-		[ComVisible(false)]
-		public ReadOnlyCollection<ECATMaster> Masters
-		{
-			get { return m_masters.AsReadOnly(); }
 		}
 
 		public bool IsValidMasterName(string name, HashSet<string> existingNames)
