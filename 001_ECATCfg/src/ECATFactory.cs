@@ -1,7 +1,9 @@
 using ECATCfgXML;
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Xml.Serialization;
 using System.Xml.XPath;
@@ -116,7 +118,7 @@ namespace ECATCfg
 		/// <summary>
 		/// Imports the devices of an ESI file that the filter selects: each becomes a template file
 		/// in the catalog folder holding the vendor, the device, its group and the modules of the
-		/// file (which the device's slots may take).
+		/// file (which the device's slots may take); the files they name are copied beside it.
 		/// An existing template is overwritten only after the filter confirms. Returns the number
 		/// of templates written; 0 when the filter selects nothing.
 		/// </summary>
@@ -150,6 +152,7 @@ namespace ECATCfg
 				using (StreamWriter sw = new StreamWriter(fileName))
 				using (NoNamespaceXmlWriter writer = new NoNamespaceXmlWriter(sw))
 					serializer.Serialize(writer, template);
+				CopyNamedFiles(esiFileName, device, esiInfo.Descriptions.Modules);
 				written++;
 			}
 
@@ -159,6 +162,33 @@ namespace ECATCfg
 				m_catalog.ResetCache(m_catalogPath);
 			}
 			return written;
+		}
+
+		/// <summary>
+		/// Copies the files that the device and the modules name (dictionary file, icon, slot and
+		/// module images) from the ESI file's folder into the catalog folder, where the template is
+		/// read from. A named file that is not there is skipped.
+		/// </summary>
+		void CopyNamedFiles(string esiFileName, ESIFile.EtherCATInfoDescriptionsDevice device, ESIFile.EtherCATInfoDescriptionsModule[] modules)
+		{
+			List<object> named = new List<object> { device.Item };
+			if (device.Profile != null)
+				named.AddRange(device.Profile.Select(item => item.Item));
+			if (device.Slots != null && device.Slots.Slot != null)
+				foreach (ESIFile.SlotType slot in device.Slots.Slot)
+				{
+					named.Add(slot.Item);
+					if (slot.Items != null)
+						named.AddRange(slot.Items.OfType<ESIFile.SlotTypeModuleClass>().Select(item => item.Item));
+				}
+			if (device.Slots != null && device.Slots.SlotGroupData != null)
+				named.AddRange(device.Slots.SlotGroupData.Select(item => item.Item));
+			if (modules != null)
+				named.AddRange(modules.Select(item => item.Item));
+
+			string esiFolder = Path.GetDirectoryName(Path.GetFullPath(esiFileName));
+			foreach (string name in named.OfType<string>())
+				Utils.FileCopyOverwrite(Path.Combine(esiFolder, name), Path.Combine(m_catalogPath, name));
 		}
 
 		public ECATCoeInitCmd CreateCoeInitCmdFromDictObj(ECATDictObject dictObj)

@@ -13,17 +13,19 @@ namespace ECATCfg
 	public static class Utils
 	{
 		/// <summary>
-		/// Parses an ESI number: "#x1F" and "0x1F" are hex, anything else decimal. Null or empty
-		/// gives 0; other text that is no number throws FormatException.
+		/// Parses an ESI number: "#x1F" and "0x1F" are hex, anything else decimal. Null, empty and
+		/// text that is no number (a string default such as "VD-IO8" or "$NODEID+0x200") give 0.
 		/// </summary>
 		static Int64 ParseHexDec(string s)
 		{
 			if (String.IsNullOrEmpty(s))
 				return 0;
 			s = s.Trim();
+			UInt64 hex;
+			Int64 dec;
 			if (s.StartsWith("#x", StringComparison.OrdinalIgnoreCase) || s.StartsWith("0x", StringComparison.OrdinalIgnoreCase))
-				return (Int64)UInt64.Parse(s.Substring(2), NumberStyles.HexNumber, CultureInfo.InvariantCulture);
-			return Int64.Parse(s, CultureInfo.InvariantCulture);
+				return UInt64.TryParse(s.Substring(2), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out hex) ? (Int64)hex : 0;
+			return Int64.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out dec) ? dec : 0;
 		}
 
 		/// <summary>

@@ -91,17 +91,18 @@ namespace Tests.ENIFileTests
                 (value.Flags.Access.Value, value.Flags.Category, value.Flags.PdoMapping));
 
             var objs = dict.Objects;
-            Assert.Equal(new[] { "#x1000", "#x1018", "#x1c13", "#x2000", "#x6000", "#x8000" }, objs.Select(o => o.Index.Value));
+            Assert.Equal(new[] { "#x1000", "#x1008", "#x1018", "#x1c13", "#x2000", "#x6000", "#x8000" }, objs.Select(o => o.Index.Value));
             Assert.Equal(("Device type", "UDINT", 32), (objs[0].Name.GetLang("1033"), objs[0].Type, objs[0].BitSize));
             Assert.Equal(new[] { ItemsChoiceType1.DefaultData }, objs[0].Info.ItemsElementName);
             Assert.Equal(new byte[] { 0x89, 0x13, 0, 0 }, (byte[])objs[0].Info.Items[0]);
             Assert.Equal((ObjectTypeFlagsCategory.M, false), (objs[0].Flags.Category, objs[0].Flags.PdoMappingSpecified));
-            var identity = objs[1].Info;
+            Assert.Equal((ItemsChoiceType1.DefaultString, "VD-IO8"), (objs[1].Info.ItemsElementName[0], (string)objs[1].Info.Items[0]));
+            var identity = objs[2].Info;
             Assert.All(identity.ItemsElementName, n => Assert.Equal(ItemsChoiceType1.SubItem, n));
             var vendor = (ObjectInfoTypeSubItem)identity.Items[1];
             Assert.Equal("Vendor ID", vendor.Name);
             Assert.Equal(new byte[] { 0xbc, 0x0a, 0, 0 }, (byte[])vendor.Info.Items[0]);
-            var filter = objs[3].Flags;
+            var filter = objs[4].Flags;
             Assert.Equal(("rw", ObjectTypeFlagsCategory.O, 1, 1), (filter.Access.Value, filter.Category, filter.Backup, filter.Setting));
             Assert.True(filter.BackupSpecified && filter.SettingSpecified);
         }
