@@ -71,6 +71,14 @@ namespace ECATCfg
 			get { return m_portNum; }
 		}
 
+		/// <summary>
+		/// "Port B" for a sub-network on port B (the text of a list node in a tree).
+		/// </summary>
+		public override string ToString()
+		{
+			return "Port " + m_portNum;
+		}
+
 		public IParentHierarchy Parent
 		{
 			get { return m_parent; }
