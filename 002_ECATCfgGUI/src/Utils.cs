@@ -90,7 +90,9 @@ namespace ECATCfgGUI
         }
 
         /// <summary>
-        /// The container of item at any depth of the tree (only generated containers are searched), or null.
+        /// The container of item at any depth of the tree, or null. Each node passed on the way down is
+        /// expanded so that its children's containers are generated; it is collapsed again when the item
+        /// is not below it, so the item's parents are left expanded.
         /// </summary>
         public static TreeViewItem ContainerFromItem(ItemsControl parent, object item)
         {
@@ -100,8 +102,14 @@ namespace ECATCfgGUI
             foreach (var child in parent.Items)
             {
                 var childContainer = parent.ItemContainerGenerator.ContainerFromItem(child) as TreeViewItem;
-                if (childContainer != null && (container = ContainerFromItem(childContainer, item)) != null)
+                if (childContainer == null || childContainer.Items.Count == 0)
+                    continue;
+                bool expanded = childContainer.IsExpanded;
+                childContainer.IsExpanded = true;
+                childContainer.UpdateLayout();
+                if ((container = ContainerFromItem(childContainer, item)) != null)
                     return container;
+                childContainer.IsExpanded = expanded;
             }
             return null;
         }
