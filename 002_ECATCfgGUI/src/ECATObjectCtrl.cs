@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows;
@@ -17,6 +18,7 @@ namespace ECATCfgGUI
     {
         private readonly Grid m_grid = new Grid { Margin = new Thickness(4) };
         private readonly Dictionary<string, Control> m_ctrls = new Dictionary<string, Control>();
+        private WrapPanel m_dlgButtons;
 
         protected ECATObjectCtrl(object obj)
         {
@@ -94,6 +96,29 @@ namespace ECATCfgGUI
         protected static DataGridColumn ComboColumn(string header, string path, IEnumerable items, string displayPath)
         {
             return new DataGridComboBoxColumn { Header = header, ItemsSource = items, DisplayMemberPath = displayPath, SelectedItemBinding = Bind(path) };
+        }
+
+        /// <summary>
+        /// A button in the row of dialog buttons: it shows the dialog that create returns (nothing when
+        /// that is null), with the global resource dictionary merged.
+        /// </summary>
+        protected void AddDialogButton(string text, Func<Window> create)
+        {
+            if (m_dlgButtons == null)
+            {
+                m_dlgButtons = new WrapPanel();
+                AddRow("Dialogs", "dlgButtons", new ContentControl { Content = m_dlgButtons });
+            }
+            var but = new Button { Content = text, Margin = new Thickness(2), Padding = new Thickness(6, 1, 6, 1) };
+            but.Click += (s, e) =>
+            {
+                Window dlg = create();
+                if (dlg == null)
+                    return;
+                ECATCtrlFactory.ApplyGlobalResourceDictionary(dlg);
+                dlg.ShowDialog();
+            };
+            m_dlgButtons.Children.Add(but);
         }
 
         /// <summary>

@@ -31,6 +31,11 @@ namespace ECATCfgGUI
             AddGrid("Slots", "treeSlots", slave.Slots,
                 TextColumn("Slot", "Name", true),
                 TextColumn("Module", "AssignedModuleName", true));
+            AddDialogButton("Diagnosis", () => new OnlineDiagDlg(slave));
+            AddDialogButton("SDO", () => new OnlineSDODlg(slave));
+            AddDialogButton("ESC registers", () => new OnlineESCDlg(slave));
+            AddDialogButton("EEPROM", () => new OnlineEEPROMDlg(slave));
+            AddDialogButton("FoE", () => new OnlineFoEDlg(slave));
             ShowError(err);
         }
     }
