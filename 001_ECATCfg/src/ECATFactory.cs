@@ -195,5 +195,21 @@ namespace ECATCfg
 		{
 			return new ECATCoeInitCmd(dictObj);
 		}
+
+		/// <summary>
+		/// A hot-connect group in no master; ECATMaster.AddHotConnectGroup joins it to one.
+		/// </summary>
+		public ECATHotConnectGroup CreateHotConnectGroup(string name)
+		{
+			return new ECATHotConnectGroup(name);
+		}
+
+		/// <summary>
+		/// A raw command in no master; ECATMaster.AddRawCmd adds it to one.
+		/// </summary>
+		public ECATRawCmd CreateRawCmd()
+		{
+			return new ECATRawCmd();
+		}
 	}
 }

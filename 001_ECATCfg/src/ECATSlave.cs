@@ -166,8 +166,8 @@ namespace ECATCfg
 		}
 
 		/// <summary>
-		/// A copy in no list. A full copy keeps everything; otherwise the copy gets a new name
-		/// where it is added, and no manual address or sync unit assignment.
+		/// A copy in no list. A full copy keeps everything; otherwise the copy keeps the PDOs and
+		/// the sync unit assignments, gets a new name where it is added, and no manual address.
 		/// </summary>
 		public ECATSlave Clone(bool fullCopy)
 		{

@@ -167,7 +167,7 @@ namespace Tests.ECATCfgTests
             var other = n.Host.Project.CreateMaster("Master2");
             var oc = n.Host.Add(other.SlavesList, "TC100");
             var ot = n.Host.Add(other.SlavesList, "TT8");
-            var grp = new ECATHotConnectGroup(other) { Name = "HC2" };
+            var grp = n.Host.Factory.CreateHotConnectGroup("HC2");
             other.AddHotConnectGroup(grp);
             n.Host.Add(grp, "TC100");
 

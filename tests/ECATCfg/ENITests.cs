@@ -56,7 +56,9 @@ namespace Tests.ECATCfgTests
             m.AddTask(t2);
             ex.d2.SyncUnitAssignList[0].Task = t1;
             ex.ai.SyncUnitAssignList[0].Task = t2;
-            m.AddRawCmd(new ECATRawCmd { Cmd = ECATCmd.FPRD, Adp = 1002, Ado = 0x130, DataType = "WORD", WorkCnt = 1, Comment = "AL status" });
+            var raw = ex.Host.Factory.CreateRawCmd();
+            (raw.Cmd, raw.Adp, raw.Ado, raw.DataType, raw.WorkCnt, raw.Comment) = (ECATCmd.FPRD, (ushort)1002, (ushort)0x130, "WORD", 1u, "AL status");
+            m.AddRawCmd(raw);
             ex.ai.InsertCoeInitCmd(new ECATCoeInitCmd { Index = 0x8000, SubIndex = 6, Data = new byte[] { 1 }, Transition = ECATCoeTransition.PS });
             string file = Path.Combine(ex.Host.Factory.CatalogPath, "eni.xml");
             Assert.True(m.WriteENI(file));

@@ -59,7 +59,7 @@ namespace Tests.ECATCfgTests
             j = Host.Add(c1.GetSubNetwork(ECATPortNum.C), "TJ4");
             d = Host.Add(j.GetSubNetwork(ECATPortNum.D), "TJ4");
             c2 = Host.Add(j.GetSubNetwork(ECATPortNum.C), "TC100");
-            Group = new ECATHotConnectGroup(m) { Name = "HC1" };
+            Group = Host.Factory.CreateHotConnectGroup("HC1");
             m.AddHotConnectGroup(Group);
             h1 = Host.Add(Group, "TC100");
             h2 = Host.Add(Group, "TT8");
