@@ -25,16 +25,22 @@
  *
  * Simulation: slaveIdx arguments are auto-increment addresses (0, 0xFFFF, 0xFFFE, ... for positions
  * 0, 1, 2, ...; ECATSlave.AutoIncrAddr). Each slave has 4 KiB of ESC registers (station address
- * 0x10 = 1001 + position, or the n-th <PhysAddr> of the ENI named after the last comma of the
- * commConf in local/gateway mode; DL status 0x110 from the topology; AL status 0x130 and AL status
- * code 0x134 follow the state; a write to AL control 0x120 requests a state), 1024 EEPROM words
- * (identity at words 8..13, word 62 = 15: 16 Kbit; the scan reads the identity from there), SDO
- * and PDO values keyed by (index, subindex) (an SDO never written reads as ObjectNotFound, a PDO
- * entry as zeros), the last emergency (zero), FoE transfers (each progress call moves 64 KiB;
- * a file that can't be opened ends in state Error with FoE code 0x8001 not found / 0x8002 access
- * denied, mbxError FoeError), and two logs of 256 records: init commands (one per AL transition,
- * type Base, FPWR of AL control, transition numbered IP=0 PS=1 PI=2 SP=3 SO=4 SI=5 OS=6 OP=7 OI=8
- * IB=9 BI=10) and debug lines (mask 1 info, 2 warning, 4 error). Timestamps are Unix seconds.
+ * 0x10 = 1001 + position, or in local/gateway mode the <Info><PhysAddr> of the n-th <Slave> of the
+ * ENI named after the last comma of the commConf; DL status 0x110 from the topology; AL status
+ * 0x130 and AL status code 0x134 follow the state; a write to AL control 0x120 requests a state),
+ * 1024 EEPROM words (identity at words 8..13, word 62 = 15: 16 Kbit; the scan reads the identity
+ * from there), SDO and PDO values keyed by (index, subindex) (an SDO never written reads as
+ * ObjectNotFound, a PDO entry as zeros), the last emergency (zero), FoE transfers (each progress
+ * call moves 64 KiB; a file that can't be opened ends in state Error with FoE code 0x8001 not
+ * found / 0x8002 access denied, mbxError FoeError), and two logs of 256 records: init commands and
+ * debug lines (mask 1 info, 2 warning, 4 error). Timestamps are Unix seconds. States change one AL
+ * step at a time (up one state, down directly, Boot only through Init); each step logs the
+ * <InitCmd>s of that transition from the ENI: the master's (station address 0; BeforeSlave ones
+ * before the slaves' steps, the others after them), and each slave's own as Base records (Cmd,
+ * Adp, Ado, Data or DataLength, Comment), then its <Mailbox><CoE> ones as CoE records (Index,
+ * SubIndex, Ccs, CompleteAccess, Data, Comment), with the slave's station address. Without an ENI,
+ * or for a slave it lacks, a step logs one Base record, FPWR of AL control. Transitions are
+ * numbered IP=0 PS=1 PI=2 SP=3 SO=4 SI=5 OS=6 OP=7 OI=8 IB=9 BI=10.
  * A zero or unknown handle gives NotConnected. Server version 1.1.0.0.
  *
  * ABI as imported: Cdecl; results and byte-sized enums uint8_t, ECATOnlineMode int32_t, .NET Boolean
@@ -99,6 +105,7 @@ typedef struct {
 	uint32_t emcyCnt;
 	uint16_t emcyCode;
 	uint8_t emcyReg, emcyData[5];
+	char *eni, *enie;          /* content of its <Slave> element in the ENI, if any */
 } slave_t;
 
 typedef struct foe {
@@ -115,6 +122,7 @@ typedef struct master {
 	uint8_t state, target;
 	slave_t *sl;
 	int n;
+	char *eni, *meni, *menie;  /* the ENI, the content of its <Master> element */
 	char foedir[4096];
 	foe_t *foe;
 	uint64_t foeid;
@@ -132,6 +140,7 @@ static const uint8_t alcode[] = { 0, 1, 2, 3, 4, 8 };   /* ECATSlaveState -> AL 
 static const int8_t trans[6][6] = {
 	{ -1, -1, -1, -1, -1, -1 }, { -1, -1, 0, 9, -1, -1 }, { -1, 2, -1, -1, 1, -1 },
 	{ -1, 10, -1, -1, -1, -1 }, { -1, 5, 3, -1, -1, 4 }, { -1, 8, 7, -1, 6, -1 } };
+static const char *tname[] = { "IP", "PS", "PI", "SP", "SO", "SI", "OS", "OP", "OI", "IB", "BI" };
 
 /* ---- helpers */
 
@@ -214,6 +223,99 @@ static uint8_t ring_read(const void *ring, size_t esz, uint32_t next, uint32_t f
 	return R_OK;
 }
 
+/* content of the first element <name> (attributes allowed) in [p, end); *close: its end tag */
+static char *elem(char *p, char *end, const char *name, char **close)
+{
+	char tag[32];
+	size_t n = (size_t)snprintf(tag, sizeof tag, "<%s", name);
+	for (; (p = strstr(p, tag)) && p < end; p += n)
+		if ((p[n] == '>' || p[n] == ' ') && (p = strchr(p, '>'))) {
+			snprintf(tag, sizeof tag, "</%s>", name);
+			*close = strstr(++p, tag);
+			return *close && *close <= end ? p : NULL;
+		}
+	return NULL;
+}
+
+/* an ENI number: decimal, 0x-hex or #x-hex */
+static unsigned long num(const char *p)
+{
+	return p[0] == '#' && p[1] == 'x' ? strtoul(p + 2, NULL, 16) : strtoul(p, NULL, 0);
+}
+
+static unsigned long val(char *p, char *end, const char *name)
+{
+	char *e;
+	return (p = elem(p, end, name, &e)) ? num(p) : 0;
+}
+
+/* the text of [p, end) with the XML entities replaced */
+static void xml_text(char *o, size_t n, const char *p, const char *end)
+{
+	static const char *ent[] = { "&lt;", "<", "&gt;", ">", "&amp;", "&", "&quot;", "\"", "&apos;", "'" };
+	size_t k = 0;
+	int i;
+	while (p < end && k + 1 < n) {
+		for (i = 0; i < 10 && strncmp(p, ent[i], strlen(ent[i])); i += 2)
+			;
+		o[k++] = i < 10 ? *ent[i + 1] : *p;
+		p += i < 10 ? strlen(ent[i]) : 1;
+	}
+	o[k] = 0;
+}
+
+static TInitCmdLog *ilog(master_t *m, int t, uint16_t phys)
+{
+	TInitCmdLog *r = &m->ilog[m->inext++ % LOGN];
+	memset(r, 0, sizeof *r);
+	r->timestamp = (uint32_t)time(NULL);
+	r->transition = (uint8_t)t;
+	r->slavePhyAddress = phys;
+	return r;
+}
+
+/* Logs the <InitCmd> elements of transition t in [p, end), leaving out those in [skip, skipEnd):
+   type 0 Base (cmd, adp, ado), 1 CoE (index, subindex, ccs, CompleteAccess); before >= 0 takes
+   only the master's commands whose BeforeSlave is that. */
+static void eni_cmds(master_t *m, char *p, char *end, char *skip, char *skipEnd, int type, int t, int before, uint16_t phys)
+{
+	char *c, *e, *v, *ve;
+	int i, match;
+	for (; (c = elem(p, end, "InitCmd", &e)); p = e) {
+		for (match = 0, v = c; (v = elem(v, e, "Transition", &ve)); v = ve)
+			match |= ve - v == 2 && !memcmp(v, tname[t], 2);
+		if (!match || (skip && c > skip && c < skipEnd) ||
+			(before >= 0 && before != ((v = elem(c, e, "BeforeSlave", &ve)) && (*v == 't' || *v == '1'))))
+			continue;
+		TInitCmdLog *r = ilog(m, t, phys);
+		r->type = (uint8_t)type;
+		if (type == 0) {
+			r->info.plain.cmd = (uint8_t)val(c, e, "Cmd");
+			r->info.plain.adp = (uint16_t)val(c, e, "Adp");
+			r->info.plain.ado = (uint16_t)val(c, e, "Ado");
+		}
+		else {
+			r->info.coe.index = (uint16_t)val(c, e, "Index");
+			r->info.coe.subindex = (uint8_t)val(c, e, "SubIndex");
+			r->info.coe.css = (uint8_t)val(c, e, "Ccs");
+			for (v = c - 1; *v != '<'; v--)
+				;
+			r->info.coe.completeAccess = (v = strstr(v, "CompleteAccess=\"")) && v < c && (v[16] == 't' || v[16] == '1');
+		}
+		if ((v = elem(c, e, "DataLength", &ve)))
+			r->datalen = (uint16_t)num(v);
+		else if ((v = elem(c, e, "Data", &ve))) {
+			r->datalen = (uint16_t)((ve - v) / 2);
+			for (i = 0; i < 8 && i < r->datalen; i++) {
+				char h[3] = { v[2 * i], v[2 * i + 1], 0 };
+				r->data[i] = (uint8_t)strtoul(h, NULL, 16);
+			}
+		}
+		if ((v = elem(c, e, "Comment", &ve)))
+			xml_text(r->comment, sizeof r->comment, v, ve);
+	}
+}
+
 static int slave_state(slave_t *s)
 {
 	switch (s->reg[REG_ALSTAT] & 0x0F) {
@@ -226,32 +328,43 @@ static int slave_state(slave_t *s)
 	return 0;
 }
 
-/* Walks the AL state machine to tgt: up one state at a time, down directly, Boot only through Init;
-   each step is logged as an init command writing AL control. */
+/* The next step of the AL state machine from cur to tgt: up one state at a time, down directly,
+   Boot only through Init. */
+static int next_state(int cur, int tgt)
+{
+	if (cur == S_BOOT || (tgt == S_BOOT && cur != S_INIT))
+		return S_INIT;
+	if (tgt == S_BOOT || tgt < cur)
+		return tgt;
+	return cur == S_INIT ? S_PREOP : cur == S_PREOP ? S_SAFEOP : S_OP;
+}
+
+/* Walks the slave to tgt; each step logs the slave's init commands of that transition from the
+   ENI (its own, then its mailbox's CoE ones), or without an ENI entry one writing AL control. */
 static void set_state(master_t *m, slave_t *s, int tgt)
 {
 	int cur = slave_state(s), nxt;
 	uint16_t phys = rd16(s->reg + REG_PHYS);
+	char *mb, *mbe = NULL, *coe, *coee;
 	if (cur < S_INIT)
 		cur = S_INIT;
 	while (cur != tgt) {
-		if (cur == S_BOOT || (tgt == S_BOOT && cur != S_INIT))
-			nxt = S_INIT;
-		else if (tgt == S_BOOT || tgt < cur)
-			nxt = tgt;
-		else
-			nxt = cur == S_INIT ? S_PREOP : cur == S_PREOP ? S_SAFEOP : S_OP;
-		TInitCmdLog *r = &m->ilog[m->inext++ % LOGN];
-		memset(r, 0, sizeof *r);
-		r->timestamp = (uint32_t)time(NULL);
-		r->transition = (uint8_t)trans[cur][nxt];
-		r->info.plain.cmd = 5;                 /* FPWR */
-		r->info.plain.adp = phys;
-		r->info.plain.ado = REG_ALCTL;
-		r->slavePhyAddress = phys;
-		r->datalen = 2;
-		r->data[0] = alcode[nxt];
-		snprintf(r->comment, sizeof r->comment, "AL control %s", sname[nxt]);
+		nxt = next_state(cur, tgt);
+		if (s->eni) {
+			mb = elem(s->eni, s->enie, "Mailbox", &mbe);
+			eni_cmds(m, s->eni, s->enie, mb, mbe, 0, trans[cur][nxt], -1, phys);
+			if (mb && (coe = elem(mb, mbe, "CoE", &coee)))
+				eni_cmds(m, coe, coee, NULL, NULL, 1, trans[cur][nxt], -1, phys);
+		}
+		else {
+			TInitCmdLog *r = ilog(m, trans[cur][nxt], phys);
+			r->info.plain.cmd = 5;             /* FPWR */
+			r->info.plain.adp = phys;
+			r->info.plain.ado = REG_ALCTL;
+			r->datalen = 2;
+			r->data[0] = alcode[nxt];
+			snprintf(r->comment, sizeof r->comment, "AL control %s", sname[nxt]);
+		}
 		dlog(m, L_INFO, "Slave %u: %s -> %s", phys, sname[cur], sname[nxt]);
 		cur = nxt;
 	}
@@ -298,6 +411,7 @@ static void free_master(master_t *m)
 	for (i = 0; i < m->n; i++)
 		free(m->sl[i].obj);
 	free(m->sl);
+	free(m->eni);
 	free(m);
 }
 
@@ -359,11 +473,12 @@ static uint8_t load_network(master_t *m, const char *path)
 	return R_OK;
 }
 
-/* station addresses from the <PhysAddr> elements of the ENI, in slave order */
+/* The ENI, kept for the connection: the content of its <Master> and of each <Slave> element, in
+   slave order, and each slave's station address from its <Info><PhysAddr>. */
 static uint8_t load_eni(master_t *m, const char *path)
 {
 	FILE *f = fopen(path, "rb");
-	char *buf, *p;
+	char *buf, *p, *c, *e, *x;
 	long len;
 	int i = 0;
 	if (!f)
@@ -378,12 +493,15 @@ static uint8_t load_eni(master_t *m, const char *path)
 	if (fread(buf, 1, (size_t)len, f) != (size_t)len)
 		*buf = 0;
 	fclose(f);
-	for (p = buf; (p = strstr(p, "<PhysAddr>")); i++) {
-		p += 10;
-		if (i < m->n)
-			wr16(m->sl[i].reg + REG_PHYS, (uint16_t)strtoul(p, NULL, 0));
-	}
-	free(buf);
+	m->eni = buf;
+	m->meni = elem(buf, buf + len, "Master", &m->menie);
+	for (p = buf; (c = elem(p, buf + len, "Slave", &e)); p = e, i++)
+		if (i < m->n) {
+			m->sl[i].eni = c;
+			m->sl[i].enie = e;
+			if ((c = elem(c, e, "Info", &x)) && (c = elem(c, x, "PhysAddr", &x)))
+				wr16(m->sl[i].reg + REG_PHYS, (uint16_t)num(c));
+		}
 	if (i != m->n)
 		dlog(m, L_WARN, "ENI has %d slaves, network %d", i, m->n);
 	return R_OK;
@@ -499,16 +617,27 @@ uint8_t ECAT_GetMasterState(uintptr_t onlineHandle, uint8_t *out_state)
 	return leave(R_OK);
 }
 
+/* Steps the master and all slaves to the state; each step logs the master's ENI init commands of
+   that transition, BeforeSlave ones before the slaves' and the others after them. */
 uint8_t ECAT_SetMasterState(uintptr_t onlineHandle, uint8_t state)
 {
-	int i;
+	int i, cur, tgt = state == M_STOPPED ? S_INIT : state, nxt;
 	ENTER(onlineHandle);
 	if (state != S_INIT && state != S_PREOP && state != S_SAFEOP && state != S_OP && state != M_STOPPED)
 		return leave(R_INVARG);
 	dlog(m, L_INFO, "Master: %s -> %s", sname[m->state], sname[state]);
 	m->target = state;
+	for (cur = m->state == M_STOPPED ? S_INIT : m->state; cur != tgt; cur = nxt) {
+		nxt = next_state(cur, tgt);
+		if (m->meni)
+			eni_cmds(m, m->meni, m->menie, NULL, NULL, 0, trans[cur][nxt], 1, 0);
+		for (i = 0; i < m->n; i++)
+			set_state(m, &m->sl[i], nxt);
+		if (m->meni)
+			eni_cmds(m, m->meni, m->menie, NULL, NULL, 0, trans[cur][nxt], 0, 0);
+	}
 	for (i = 0; i < m->n; i++)
-		set_state(m, &m->sl[i], state == M_STOPPED ? S_INIT : state);
+		set_state(m, &m->sl[i], tgt);
 	m->state = state;
 	return leave(R_OK);
 }

@@ -121,14 +121,29 @@ namespace Tests.ECATCfgTests
         [Fact]
         public void InitCmdLogNamesItsSlave()
         {
-            var (host, _, t) = Connected();
+            // gateway mode: station addresses and init commands come from the ENI
+            var host = new Host();
             var m = host.Master;
+            host.Add(m.SlavesList, "TC100");
+            var t = host.Add(m.SlavesList, "TT8");
+            var d = host.Add(m.SlavesList, "TM1");
+            t.PhysAddr = 512;
+            d.PhysAddr = 768;
+            d.AddCoeInitCmd(host.Factory.CreateCoeInitCmdFromDictObj(ECATDictObject.FindDictObject(d.Template.ESIDevice.Profile[0], 0x2000, null, null)));
+            m.UpdateSlaveAddresses();
+            Network(Coupler, Terminal, "0xABC 0x50001 1 1 1");
+            Assert.Equal(ECATErrorCode.OK, m.WriteENIForLocalMaster().Code);
+            Assert.Equal(ECATOnlineResult.Ok, m.OnlineConnect(ECATOnlineMode.ecatOnlineGateway, "127.0.0.1:6000"));
+            Assert.Equal((512ul, 768ul), (m.ReadReg(t.AutoIncrAddr, 0x10, 2), m.ReadReg(d.AutoIncrAddr, 0x10, 2)));
+
             uint first, last;
             m.GetInitCmdLogStatus(out first, out last);
-            m.SetSlaveState(t.AutoIncrAddr, ECATSlaveState.PreOp);
-            Assert.Equal(ECATSlaveState.PreOp, m.GetSlaveState(t.AutoIncrAddr));
-            var log = Assert.Single(m.ReadInitCmdLogs(last, 10));
-            Assert.Equal(("TT8_1", (ushort)1002, ENIFile.TransitionType.IP), (log.SlaveName, log.SlavePhyAddress, log.Transition));
+            m.SetMasterState(ECATMasterState.SafeOp);
+            var log = m.ReadInitCmdLogs(last, 100);
+            Assert.Equal(new (string, ushort)[] { ("Master", 0), ("TC100_1", 1001), ("TT8_1", 512), ("TM1_1", 768) },
+                log.Select(l => (l.SlaveName, l.SlavePhyAddress)).Distinct());
+            var coe = Assert.Single(log, l => l.Type == ECATInitCmdType.CoE);
+            Assert.Equal(("TM1_1", ENIFile.TransitionType.PS, (ushort?)0x2000, "Setting"), (coe.SlaveName, coe.Transition, coe.CoE_index, coe.Comment));
         }
     }
 }
