@@ -1120,20 +1120,21 @@ namespace ECATCfg
 		}
 
 		/// <summary>
-		/// Start address and default size of the template's sync manager of the given type.
+		/// Start address and length of the slave's configured sync manager of the given type; 0 and 0
+		/// for a slave without one, which the runtime answers with an error.
 		/// </summary>
-		void GetESISyncManager(string smType, out UInt16 register, out UInt16 size)
+		void GetMailboxSyncManager(ECATSyncManType type, out UInt16 register, out UInt16 size)
 		{
-			ESIFile.DeviceTypeSM sm = Array.Find(m_template.ESIDevice.Sm, item => item.Value == smType);
-			register = (UInt16)Utils.FromHexDec(sm.StartAddress);
-			size = (UInt16)Utils.FromHexDec(sm.DefaultSize);
+			ECATSyncManager sm = m_syncManagers.Find(item => item.Type == type);
+			register = (sm != null) ? sm.StartAddress : (UInt16)0;
+			size = (sm != null) ? sm.Length : (UInt16)0;
 		}
 
 		public byte[] ReadSDO_Array(ECATDictObject dictObj)
 		{
 			UInt16 sendReg, sendSize, recvReg, recvSize;
-			GetESISyncManager(ESIConstants.SMType_MBoxOut, out sendReg, out sendSize);
-			GetESISyncManager(ESIConstants.SMType_MBoxIn, out recvReg, out recvSize);
+			GetMailboxSyncManager(ECATSyncManType.MBoxOut, out sendReg, out sendSize);
+			GetMailboxSyncManager(ECATSyncManType.MBoxIn, out recvReg, out recvSize);
 			return Master.ReadSDO_Array(m_autoIncrAddr, sendReg, sendSize, recvReg, recvSize,
 				(UInt16)dictObj.Index, (byte)dictObj.SubIndexAsInt, (UInt16)Utils.BitToByte(dictObj.BitLen));
 		}
@@ -1141,8 +1142,8 @@ namespace ECATCfg
 		public void WriteSDO_Array(ECATDictObject dictObj, byte[] value)
 		{
 			UInt16 sendReg, sendSize, recvReg, recvSize;
-			GetESISyncManager(ESIConstants.SMType_MBoxOut, out sendReg, out sendSize);
-			GetESISyncManager(ESIConstants.SMType_MBoxIn, out recvReg, out recvSize);
+			GetMailboxSyncManager(ECATSyncManType.MBoxOut, out sendReg, out sendSize);
+			GetMailboxSyncManager(ECATSyncManType.MBoxIn, out recvReg, out recvSize);
 			Master.WriteSDO_Array(m_autoIncrAddr, sendReg, sendSize, recvReg, recvSize,
 				(UInt16)dictObj.Index, (byte)dictObj.SubIndexAsInt, (UInt16)value.Length, value);
 		}

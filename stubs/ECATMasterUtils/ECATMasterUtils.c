@@ -29,18 +29,19 @@
  * ENI named after the last comma of the commConf; DL status 0x110 from the topology; AL status
  * 0x130 and AL status code 0x134 follow the state; a write to AL control 0x120 requests a state),
  * 1024 EEPROM words (identity at words 8..13, word 62 = 15: 16 Kbit; the scan reads the identity
- * from there), SDO and PDO values keyed by (index, subindex) (an SDO never written reads as
- * ObjectNotFound, a PDO entry as zeros), the last emergency (zero), FoE transfers (each progress
- * call moves 64 KiB; a file that can't be opened ends in state Error with FoE code 0x8001 not
- * found / 0x8002 access denied, mbxError FoeError), and two logs of 256 records: init commands and
- * debug lines (mask 1 info, 2 warning, 4 error). Timestamps are Unix seconds. States change one AL
- * step at a time (up one state, down directly, Boot only through Init); each step logs the
- * <InitCmd>s of that transition from the ENI: the master's (station address 0; BeforeSlave ones
- * before the slaves' steps, the others after them), and each slave's own as Base records (Cmd,
- * Adp, Ado, Data or DataLength, Comment), then its <Mailbox><CoE> ones as CoE records (Index,
- * SubIndex, Ccs, CompleteAccess, Data, Comment), with the slave's station address. Without an ENI,
- * or for a slave it lacks, a step logs one Base record, FPWR of AL control. Transitions are
- * numbered IP=0 PS=1 PI=2 SP=3 SO=4 SI=5 OS=6 OP=7 OI=8 IB=9 BI=10.
+ * from there), SDO and PDO values keyed by (index, subindex) (an SDO request without mailbox, a
+ * sync manager size 0, gives ResServiceError; an SDO never written reads as ObjectNotFound, a PDO
+ * entry as zeros), the last emergency (zero), FoE transfers (each progress call moves 64 KiB; a
+ * file that can't be opened ends in state Error with FoE code 0x8001 not found / 0x8002 access
+ * denied, mbxError FoeError), and two logs of 256 records: init commands and debug lines (mask 1
+ * info, 2 warning, 4 error). Timestamps are Unix seconds. States change one AL step at a time (up
+ * one state, down directly, Boot only through Init); each step logs the <InitCmd>s of that
+ * transition from the ENI: the master's (station address 0; BeforeSlave ones before the slaves'
+ * steps, the others after them), and each slave's own as Base records (Cmd, Adp, Ado, Data or
+ * DataLength, Comment), then its <Mailbox><CoE> ones as CoE records (Index, SubIndex, Ccs,
+ * CompleteAccess, Data, Comment), with the slave's station address. Without an ENI, or for a slave
+ * it lacks, a step logs one Base record, FPWR of AL control. Transitions are numbered IP=0 PS=1
+ * PI=2 SP=3 SO=4 SI=5 OS=6 OP=7 OI=8 IB=9 BI=10.
  * A zero or unknown handle gives NotConnected. Server version 1.1.0.0.
  *
  * ABI as imported: Cdecl; results and byte-sized enums uint8_t, ECATOnlineMode int32_t, .NET Boolean
@@ -59,7 +60,7 @@
 #include <time.h>
 
 enum { R_OK = 0, R_NOTIMPL = 1, R_INVARG = 2, R_NOTCONN = 3, R_CONNERR = 4, R_INVBUF = 5, R_INVCOMMCONF = 10,
-	R_TOPOLOGY = 47, R_NOSLAVE = 48, R_NOOBJ = 49 };
+	R_SERVICE = 40, R_TOPOLOGY = 47, R_NOSLAVE = 48, R_NOOBJ = 49 };
 enum { S_INIT = 1, S_PREOP = 2, S_BOOT = 3, S_SAFEOP = 4, S_OP = 5, M_STOPPED = 7 };
 enum { MODE_LOCAL = 0, MODE_GATEWAY = 1, MODE_REMOTE = 2 };
 enum { FOE_PENDING, FOE_PROGRESS, FOE_ERROR, FOE_DONE };
@@ -741,14 +742,25 @@ uint8_t ECAT_WriteEEPROM(uintptr_t onlineHandle, uint16_t slaveIdx, uint32_t add
 
 /* ---- SDO and PDO */
 
+/* an SDO request without the mailbox sync managers (size 0) fails with ResServiceError */
+static int no_mailbox(master_t *m, slave_t *s, uint16_t sendSyncmSize, uint16_t recvSyncmSize)
+{
+	if (sendSyncmSize && recvSyncmSize)
+		return 0;
+	dlog(m, L_ERROR, "Slave %u: SDO request without mailbox", rd16(s->reg + REG_PHYS));
+	return 1;
+}
+
 uint8_t ECAT_ReadSDO(uintptr_t onlineHandle, uint16_t slaveIdx, uint16_t sendSyncmRegister, uint16_t sendSyncmSize,
 	uint16_t recvSyncmRegister, uint16_t recvSyncmSize, uint16_t objIndex, uint8_t objSubindex, uint16_t size, uint8_t *value)
 {
 	obj_t *o;
 	ENTER(onlineHandle);
 	SLAVE(slaveIdx);
-	(void)sendSyncmRegister; (void)sendSyncmSize; (void)recvSyncmRegister; (void)recvSyncmSize;
+	(void)sendSyncmRegister; (void)recvSyncmRegister;
 	VALUE(value, size);
+	if (no_mailbox(m, s, sendSyncmSize, recvSyncmSize))
+		return leave(R_SERVICE);
 	if (!(o = find_obj(s, 0, objIndex, objSubindex, 0))) {
 		dlog(m, L_ERROR, "Slave %u: SDO upload 0x%04X:%02X: object not found", rd16(s->reg + REG_PHYS), objIndex, objSubindex);
 		return leave(R_NOOBJ);
@@ -763,8 +775,10 @@ uint8_t ECAT_WriteSDO(uintptr_t onlineHandle, uint16_t slaveIdx, uint16_t sendSy
 	obj_t *o;
 	ENTER(onlineHandle);
 	SLAVE(slaveIdx);
-	(void)sendSyncmRegister; (void)sendSyncmSize; (void)recvSyncmRegister; (void)recvSyncmSize;
+	(void)sendSyncmRegister; (void)recvSyncmRegister;
 	VALUE(value, size);
+	if (no_mailbox(m, s, sendSyncmSize, recvSyncmSize))
+		return leave(R_SERVICE);
 	if (!(o = find_obj(s, 0, objIndex, objSubindex, 1)))
 		return leave(R_INVBUF);
 	memset(o->val, 0, MAXV);

@@ -75,6 +75,8 @@ namespace Tests.ECATCfgTests
             s.WriteSDO_Array(obj, new byte[] { 0x34, 0x12 });
             Assert.Equal(new byte[] { 0x34, 0x12 }, s.ReadSDO_Array(obj));
             Assert.Equal(0x1234ul, host.Master.ReadSDO(s.AutoIncrAddr, 0x1000, 128, 0x1080, 128, 0x2000, 0, 2));
+            // the coupler has no mailbox sync managers
+            Assert.Equal((int)ECATOnlineResult.MasterError_ResServiceError, Code(() => c.WriteSDO_Array(obj, new byte[2])));
             // a slave the network lacks
             Assert.Equal((int)ECATOnlineResult.MasterError_SlaveNotFound, Code(() => host.Master.ReadEEPROM(0xFFFE, 0)));
         }
