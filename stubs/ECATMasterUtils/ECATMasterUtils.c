@@ -11,11 +11,12 @@
  *   ECAT_SIM_NETWORK  path of the network file; unset: ECATSimNetwork.txt beside this library.
  *   ECAT_SIM_FOE_DIR  folder of the slaves' FoE files; unset: the folder of the network file.
  *                     Slave at position p keeps file "name" as <dir>/slave<p>_<name>.
- * Network file: one line per slave, in network order (position 0, 1, ...), five numbers separated
- * by blanks or commas, decimal or 0x-hex; '#' starts a comment, blank lines are skipped:
- *   vendorId productCode revisionNo previousSlave previousPort
+ * Network file: one line per slave, in network order (position 0, 1, ...), five or six numbers
+ * separated by blanks or commas, decimal or 0x-hex; '#' starts a comment, blank lines are skipped:
+ *   vendorId productCode revisionNo previousSlave previousPort [mailboxProtocols]
  * previousSlave is the position of the slave this one hangs off (-1 or 0xFFFF for none: only the
- * first slave, which hangs off the master), previousPort that slave's port 0..3 (A..D; -1 for none).
+ * first slave, which hangs off the master), previousPort that slave's port 0..3 (A..D; -1 for none),
+ * mailboxProtocols those of EEPROM word 0x1C (4 CoE; 0 or missing for a slave without mailbox).
  * Example:  0x2 0x07D83052 0x00100000 -1 -1     # first slave
  *           0x2 0x03F03052 0x00100000  0  1     # behind port B of slave 0
  * Connect fails with ConnectionErr when the file can't be read, ResTopologyError when a line is bad.
@@ -27,21 +28,24 @@
  * 0, 1, 2, ...; ECATSlave.AutoIncrAddr). Each slave has 4 KiB of ESC registers (station address
  * 0x10 = 1001 + position, or in local/gateway mode the <Info><PhysAddr> of the n-th <Slave> of the
  * ENI named after the last comma of the commConf; DL status 0x110 from the topology; AL status
- * 0x130 and AL status code 0x134 follow the state; a write to AL control 0x120 requests a state),
- * 1024 EEPROM words (identity at words 8..13, word 62 = 15: 16 Kbit; the scan reads the identity
- * from there), SDO and PDO values keyed by (index, subindex) (an SDO request without mailbox, a
- * sync manager size 0, gives ResServiceError; an SDO never written reads as ObjectNotFound, a PDO
- * entry as zeros), the last emergency (zero), FoE transfers (each progress call moves 64 KiB; a
- * file that can't be opened ends in state Error with FoE code 0x8001 not found / 0x8002 access
- * denied, mbxError FoeError), and two logs of 256 records: init commands and debug lines (mask 1
- * info, 2 warning, 4 error). Timestamps are Unix seconds. States change one AL step at a time (up
- * one state, down directly, Boot only through Init); each step logs the <InitCmd>s of that
- * transition from the ENI: the master's (station address 0; BeforeSlave ones before the slaves'
- * steps, the others after them), and each slave's own as Base records (Cmd, Adp, Ado, Data or
- * DataLength, Comment), then its <Mailbox><CoE> ones as CoE records (Index, SubIndex, Ccs,
- * CompleteAccess, Data, Comment), with the slave's station address. Without an ENI, or for a slave
- * it lacks, a step logs one Base record, FPWR of AL control. Transitions are numbered IP=0 PS=1
- * PI=2 SP=3 SO=4 SI=5 OS=6 OP=7 OI=8 IB=9 BI=10.
+ * 0x130 and AL status code 0x134 follow the state; a write to AL control 0x120 requests a state, an
+ * unknown one fails: AL status error bit, code 0x0012), 1024 EEPROM words (identity at words 8..13,
+ * the mailbox protocols at 0x1C, word 62 = 15: 16 Kbit; the scan reads the identity from there),
+ * SDO and PDO values keyed by (index, subindex) (an SDO request without mailbox, a sync manager
+ * size 0, gives ResServiceError; an SDO never written reads as ObjectNotFound, a PDO entry as
+ * zeros), the last emergency (a slave with CoE records one when a requested state fails: code
+ * 0xA000, PreOp to SafeOp not successful, when it stays in Init, PreOp or Boot, else 0xA001, SafeOp
+ * to Op; error register 1; the AL status code in data bytes 0..1; the error count goes up), FoE
+ * transfers (each progress call moves 64 KiB; a file that can't be opened ends in state Error with
+ * FoE code 0x8001 not found / 0x8002 access denied, mbxError FoeError), and two logs of 256
+ * records: init commands and debug lines (mask 1 info, 2 warning, 4 error). Timestamps are Unix
+ * seconds. States change one AL step at a time (up one state, down directly, Boot only through
+ * Init); each step logs the <InitCmd>s of that transition from the ENI: the master's (station
+ * address 0; BeforeSlave ones before the slaves' steps, the others after them), and each slave's
+ * own as Base records (Cmd, Adp, Ado, Data or DataLength, Comment), then its <Mailbox><CoE> ones as
+ * CoE records (Index, SubIndex, Ccs, CompleteAccess, Data, Comment), with the slave's station
+ * address. Without an ENI, or for a slave it lacks, a step logs one Base record, FPWR of AL
+ * control. Transitions are numbered IP=0 PS=1 PI=2 SP=3 SO=4 SI=5 OS=6 OP=7 OI=8 IB=9 BI=10.
  * A zero or unknown handle gives NotConnected. Server version 1.1.0.0.
  *
  * ABI as imported: Cdecl; results and byte-sized enums uint8_t, ECATOnlineMode int32_t, .NET Boolean
@@ -76,6 +80,7 @@ enum { L_INFO = 1, L_WARN = 2, L_ERROR = 4 };
 #define REG_ALCTL 0x120
 #define REG_ALSTAT 0x130
 #define REG_ALCODE 0x134
+#define EEP_MBXPROTO 0x1C
 
 #pragma pack(push, 1)
 typedef struct { uint32_t timestamp, mask; char text[100]; } TDebugLog;
@@ -419,7 +424,7 @@ static void free_master(master_t *m)
 static uint8_t load_network(master_t *m, const char *path)
 {
 	char line[512], *c;
-	long v[5];
+	long v[6];
 	int i, k, p;
 	FILE *f = fopen(path, "r");
 	if (!f)
@@ -430,12 +435,13 @@ static uint8_t load_network(master_t *m, const char *path)
 		for (c = line; *c; c++)
 			if (*c == ',')
 				*c = ' ';
-		k = sscanf(line, "%li %li %li %li %li", &v[0], &v[1], &v[2], &v[3], &v[4]);
+		v[5] = 0;
+		k = sscanf(line, "%li %li %li %li %li %li", &v[0], &v[1], &v[2], &v[3], &v[4], &v[5]);
 		if (k == EOF)
 			continue;
-		if (k == 5 && v[3] == 0xFFFF)
+		if (k >= 5 && v[3] == 0xFFFF)
 			v[3] = -1;
-		if (k != 5 || (m->n == 0 ? (v[3] != -1 || v[4] != -1) : (v[3] < 0 || v[3] >= m->n || v[4] < 0 || v[4] > 3))) {
+		if (k < 5 || (m->n == 0 ? (v[3] != -1 || v[4] != -1) : (v[3] < 0 || v[3] >= m->n || v[4] < 0 || v[4] > 3))) {
 			fclose(f);
 			return R_TOPOLOGY;
 		}
@@ -454,6 +460,7 @@ static uint8_t load_network(master_t *m, const char *path)
 			s->eep[9 + 2 * i] = (uint16_t)((unsigned long)v[i] >> 16);
 		}
 		s->eep[62] = 15;
+		s->eep[EEP_MBXPROTO] = (uint16_t)v[5];
 		wr16(s->reg + REG_PHYS, (uint16_t)(1001 + m->n));
 		wr16(s->reg + REG_ALSTAT, alcode[S_INIT]);
 		m->n++;
@@ -715,6 +722,13 @@ uint8_t ECAT_WriteReg(uintptr_t onlineHandle, uint16_t slaveIdx, uint16_t addres
 			s->reg[REG_ALSTAT] |= 0x10;
 			wr16(s->reg + REG_ALCODE, 0x0012);   /* unknown requested state */
 			dlog(m, L_ERROR, "Slave %u: unknown requested state 0x%02X", rd16(s->reg + REG_PHYS), s->reg[REG_ALCTL]);
+			if (s->eep[EEP_MBXPROTO] & 4) {  /* CoE: an emergency for the failed transition */
+				s->emcyCnt++;
+				s->emcyCode = slave_state(s) < S_SAFEOP ? 0xA000 : 0xA001;
+				s->emcyReg = 0x01;
+				memset(s->emcyData, 0, sizeof s->emcyData);
+				memcpy(s->emcyData, s->reg + REG_ALCODE, 2);
+			}
 		}
 	}
 	return leave(R_OK);

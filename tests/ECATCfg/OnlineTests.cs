@@ -82,6 +82,16 @@ namespace Tests.ECATCfgTests
         }
 
         [Fact]
+        public void FailedStateRequestGivesAnEmergency()
+        {
+            var (_, _, d) = Connected("TM1", "0xABC 0x50001 1 0 1 4");
+            d.WriteReg((ushort)ESCReg.ALControl, 1, 0x0F);   // no such state: the slave stays in Init
+            var e = d.GetSlaveLastEmergency();
+            Assert.Equal((1u, (ushort)0xA000, (byte)1), (e.errorCnt, e.code, e.reg));
+            Assert.Equal(new byte[] { 0x12, 0, 0, 0, 0 }, e.data);
+        }
+
+        [Fact]
         public void ForcedPDOEntryReadsAsForcedUntilReleased()
         {
             var (host, _, t) = Connected();
