@@ -22,7 +22,8 @@ namespace ECATCfg
 		List<ECATMaster> m_masters;
 
 		/// <summary>
-		/// Not stored: a project read back belongs to no factory until one is set.
+		/// Not stored: a project read back belongs to no factory until the host sets its own
+		/// through Factory, which the online calls and dialogs need (they take its Logger).
 		/// </summary>
 		ECATFactory m_factory;
 
@@ -37,7 +38,7 @@ namespace ECATCfg
 		public ECATFactory Factory
 		{
 			get { return m_factory; }
-			internal set { m_factory = value; }
+			set { m_factory = value; }
 		}
 
 		/// <summary>

@@ -1,3 +1,4 @@
+using System.Runtime.Serialization;
 using ECATCfg;
 using Xunit;
 
@@ -56,6 +57,17 @@ namespace Tests.ECATCfgTests
             Assert.Equal(7ul, m.ReadReg(0, 0x10, 2));
             Assert.Equal(ECATOnlineResult.Ok, m.OnlineDisconnect());
             Assert.Equal((int)ECATOnlineResult.NotConnected, Code(() => m.GetServerVersion()));
+
+            // the master as the host stores it, read back and given the host's factory
+            var serializer = new DataContractSerializer(typeof(ECATMaster));
+            var stream = new MemoryStream();
+            serializer.WriteObject(stream, m);
+            stream.Position = 0;
+            var back = (ECATMaster)serializer.ReadObject(stream);
+            back.Project.Factory = host.Factory;
+            Assert.Equal(ECATErrorCode.OK, back.WriteENIForLocalMaster().Code);
+            Assert.Equal(ECATOnlineResult.Ok, back.OnlineConnect(ECATOnlineMode.ecatOnlineGateway, "127.0.0.1:6000"));
+            Assert.Equal(7ul, back.ReadReg(0, 0x10, 2));
         }
 
         [Fact]
