@@ -1,3 +1,4 @@
+using System.Runtime.Serialization;
 using ECATCfg;
 using Xunit;
 
@@ -56,6 +57,17 @@ namespace Tests.ECATCfgTests
             Assert.Equal(7ul, m.ReadReg(0, 0x10, 2));
             Assert.Equal(ECATOnlineResult.Ok, m.OnlineDisconnect());
             Assert.Equal((int)ECATOnlineResult.NotConnected, Code(() => m.GetServerVersion()));
+
+            // the master as the host stores it, read back and given the host's factory
+            var serializer = new DataContractSerializer(typeof(ECATMaster));
+            var stream = new MemoryStream();
+            serializer.WriteObject(stream, m);
+            stream.Position = 0;
+            var back = (ECATMaster)serializer.ReadObject(stream);
+            back.Project.Factory = host.Factory;
+            Assert.Equal(ECATErrorCode.OK, back.WriteENIForLocalMaster().Code);
+            Assert.Equal(ECATOnlineResult.Ok, back.OnlineConnect(ECATOnlineMode.ecatOnlineGateway, "127.0.0.1:6000"));
+            Assert.Equal(7ul, back.ReadReg(0, 0x10, 2));
         }
 
         [Fact]
@@ -75,8 +87,20 @@ namespace Tests.ECATCfgTests
             s.WriteSDO_Array(obj, new byte[] { 0x34, 0x12 });
             Assert.Equal(new byte[] { 0x34, 0x12 }, s.ReadSDO_Array(obj));
             Assert.Equal(0x1234ul, host.Master.ReadSDO(s.AutoIncrAddr, 0x1000, 128, 0x1080, 128, 0x2000, 0, 2));
+            // the coupler has no mailbox sync managers
+            Assert.Equal((int)ECATOnlineResult.MasterError_ResServiceError, Code(() => c.WriteSDO_Array(obj, new byte[2])));
             // a slave the network lacks
             Assert.Equal((int)ECATOnlineResult.MasterError_SlaveNotFound, Code(() => host.Master.ReadEEPROM(0xFFFE, 0)));
+        }
+
+        [Fact]
+        public void FailedStateRequestGivesAnEmergency()
+        {
+            var (_, _, d) = Connected("TM1", "0xABC 0x50001 1 0 1 4");
+            d.WriteReg((ushort)ESCReg.ALControl, 1, 0x0F);   // no such state: the slave stays in Init
+            var e = d.GetSlaveLastEmergency();
+            Assert.Equal((1u, (ushort)0xA000, (byte)1), (e.errorCnt, e.code, e.reg));
+            Assert.Equal(new byte[] { 0x12, 0, 0, 0, 0 }, e.data);
         }
 
         [Fact]
@@ -121,14 +145,29 @@ namespace Tests.ECATCfgTests
         [Fact]
         public void InitCmdLogNamesItsSlave()
         {
-            var (host, _, t) = Connected();
+            // gateway mode: station addresses and init commands come from the ENI
+            var host = new Host();
             var m = host.Master;
+            host.Add(m.SlavesList, "TC100");
+            var t = host.Add(m.SlavesList, "TT8");
+            var d = host.Add(m.SlavesList, "TM1");
+            t.PhysAddr = 512;
+            d.PhysAddr = 768;
+            d.AddCoeInitCmd(host.Factory.CreateCoeInitCmdFromDictObj(ECATDictObject.FindDictObject(d.Template.ESIDevice.Profile[0], 0x2000, null, null)));
+            m.UpdateSlaveAddresses();
+            Network(Coupler, Terminal, "0xABC 0x50001 1 1 1");
+            Assert.Equal(ECATErrorCode.OK, m.WriteENIForLocalMaster().Code);
+            Assert.Equal(ECATOnlineResult.Ok, m.OnlineConnect(ECATOnlineMode.ecatOnlineGateway, "127.0.0.1:6000"));
+            Assert.Equal((512ul, 768ul), (m.ReadReg(t.AutoIncrAddr, 0x10, 2), m.ReadReg(d.AutoIncrAddr, 0x10, 2)));
+
             uint first, last;
             m.GetInitCmdLogStatus(out first, out last);
-            m.SetSlaveState(t.AutoIncrAddr, ECATSlaveState.PreOp);
-            Assert.Equal(ECATSlaveState.PreOp, m.GetSlaveState(t.AutoIncrAddr));
-            var log = Assert.Single(m.ReadInitCmdLogs(last, 10));
-            Assert.Equal(("TT8_1", (ushort)1002, ENIFile.TransitionType.IP), (log.SlaveName, log.SlavePhyAddress, log.Transition));
+            m.SetMasterState(ECATMasterState.SafeOp);
+            var log = m.ReadInitCmdLogs(last, 100);
+            Assert.Equal(new (string, ushort)[] { ("Master", 0), ("TC100_1", 1001), ("TT8_1", 512), ("TM1_1", 768) },
+                log.Select(l => (l.SlaveName, l.SlavePhyAddress)).Distinct());
+            var coe = Assert.Single(log, l => l.Type == ECATInitCmdType.CoE);
+            Assert.Equal(("TM1_1", ENIFile.TransitionType.PS, (ushort?)0x2000, "Setting"), (coe.SlaveName, coe.Transition, coe.CoE_index, coe.Comment));
         }
     }
 }
