@@ -217,9 +217,9 @@ namespace EDS {
             var sec = GetSection(sectName);
             if((sec == null) && (subindex!=null))
             {
-                // Only single-digit sub-indexes get the zero-padded retry, e.g. "1018sub01";
-                // "1018sub0A" for 10 is never tried.
-                if (subindex < 10)  //<- Some EDS files list sub-object names as "xxxYsubZZ"
+                // Sub-indexes of one hex digit get the zero-padded retry, e.g. "1018sub01" or
+                // "1018sub0A" for 10.
+                if (subindex < 16)  //<- Some EDS files list sub-object names as "xxxYsubZZ"
                 {
                     sectName = index.ToString("X") + "sub0" + subindex.Value.ToString("X");
                     sec = GetSection(sectName);

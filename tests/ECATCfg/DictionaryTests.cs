@@ -52,9 +52,9 @@ namespace Tests.ECATCfgTests
             var host = new Host(Directory.CreateTempSubdirectory("ecatdict").FullName);
             Assert.Equal(1, host.Factory.ImportESI(Host.Data("TE1.xml"), new Filter("TE1")));
             var slave = new ECATSlave(host.Factory.LoadDeviceTemplate(host.Factory.QueryCatalogForDeviceTemplate(0xABC, 0x1234, 0x10002, null)));
-            Assert.Equal(new[] { "1000", "1001", "1018:0", "1018:1", "1600:0", "1600:1", "1600:2", "2000", "2001" }, Keys(slave, ECATDictObjectFilter.None));
+            Assert.Equal(new[] { "1000", "1001", "1018:0", "1018:1", "1600:0", "1600:1", "1600:2", "2000", "2001", "2002:0", "2002:10" }, Keys(slave, ECATDictObjectFilter.None));
             Assert.Equal(new[] { "2000" }, Keys(slave, ECATDictObjectFilter.Tx));
-            Assert.Equal(new[] { "1600:1", "1600:2", "2000" }, Keys(slave, ECATDictObjectFilter.Wr));
+            Assert.Equal(new[] { "1600:1", "1600:2", "2000", "2002:10" }, Keys(slave, ECATDictObjectFilter.Wr));
             var vendor = slave.FindDictObject(0x1018, 1);
             Assert.Equal(("Vendor ID", "UDINT"), (vendor.Name, vendor.DataType));
             Assert.Equal(new byte[] { 0xBC, 0x0A, 0, 0 }, vendor.DefaultData);

@@ -22,7 +22,7 @@ namespace Tests.EDSTests
 
             Assert.Equal(new[] { (ushort)0x1000, (ushort)0x1001 }, eds.MandatoryObjects.Select(o => o.Index));
             Assert.Equal(new[] { (ushort)0x1018, (ushort)0x1600 }, eds.OptionalObjects.Select(o => o.Index));
-            Assert.Equal(new[] { (ushort)0x2000, (ushort)0x2001 }, eds.ManufacturerObjects.Select(o => o.Index));
+            Assert.Equal(new[] { (ushort)0x2000, (ushort)0x2001, (ushort)0x2002 }, eds.ManufacturerObjects.Select(o => o.Index));
 
             var ident = eds.OptionalObjects[0];
             Assert.Equal(enumObjectType.REC, ident.ObjectType);
@@ -49,6 +49,8 @@ namespace Tests.EDSTests
             Assert.Equal("Status", eds.FindDictObject(0x2001, null).ParameterName);
             Assert.Equal("Vendor ID", eds.FindDictObject(0x1018, 1).ParameterName);
             Assert.Equal("Mapped Output", eds.FindDictObject(0x1600, 1).ParameterName);
+            // sub-sections named with two hex digits ("2002sub0A")
+            Assert.Equal("Gain", eds.FindDictObject(0x2002, 10).ParameterName);
             // the record header itself is no VAR, and a top-level VAR has no sub-index
             Assert.Null(eds.FindDictObject(0x1018, null));
             Assert.Null(eds.FindDictObject(0x1000, 0));
