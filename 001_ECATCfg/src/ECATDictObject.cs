@@ -145,12 +145,12 @@ namespace ECATCfg
       {
         if (m_dataType == "REAL")
         {
-          float floatVal = Convert.ToSingle(edsObj.DefaultValue);
+          float floatVal = Convert.ToSingle(edsObj.DefaultValue, System.Globalization.CultureInfo.InvariantCulture);
           m_defaultData = BitConverter.GetBytes(floatVal);
         }
         else if (m_dataType == "LREAL")
         {
-          double doubleVal = Convert.ToDouble(edsObj.DefaultValue);
+          double doubleVal = Convert.ToDouble(edsObj.DefaultValue, System.Globalization.CultureInfo.InvariantCulture);
           m_defaultData = BitConverter.GetBytes(doubleVal);
         }
         else

@@ -52,7 +52,15 @@ namespace Tests.ECATCfgTests
             var host = new Host(Directory.CreateTempSubdirectory("ecatdict").FullName);
             Assert.Equal(1, host.Factory.ImportESI(Host.Data("TE1.xml"), new Filter("TE1")));
             var slave = new ECATSlave(host.Factory.LoadDeviceTemplate(host.Factory.QueryCatalogForDeviceTemplate(0xABC, 0x1234, 0x10002, null)));
-            Assert.Equal(new[] { "1000", "1001", "1018:0", "1018:1", "1600:0", "1600:1", "1600:2", "2000", "2001", "2002:0", "2002:10" }, Keys(slave, ECATDictObjectFilter.None));
+            // a culture with a decimal comma: the EDS default "1.5" still reads as 1.5
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(new[] { "1000", "1001", "1018:0", "1018:1", "1600:0", "1600:1", "1600:2", "2000", "2001", "2002:0", "2002:10" }, Keys(slave, ECATDictObjectFilter.None));
+                Assert.Equal(BitConverter.GetBytes(1.5f), slave.FindDictObject(0x2002, 10).DefaultData);
+            }
+            finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
             Assert.Equal(new[] { "2000" }, Keys(slave, ECATDictObjectFilter.Tx));
             Assert.Equal(new[] { "1600:1", "1600:2", "2000", "2002:10" }, Keys(slave, ECATDictObjectFilter.Wr));
             var vendor = slave.FindDictObject(0x1018, 1);
