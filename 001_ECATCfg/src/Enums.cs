@@ -196,10 +196,7 @@ namespace ECATCfg
 		SM12 = 2144,
 		SM13 = 2152,
 		SM14 = 2160,
-		/// <summary>
-		/// Breaks the step of eight used by SM0 to SM14.
-		/// </summary>
-		SM15 = 2175,
+		SM15 = 2168,
 		ReceiveTimePort0 = 2304,
 		DCSysTime = 2320,
 		DCSysTimeDiff = 2348,
