@@ -153,7 +153,7 @@ namespace ECATCfg
 			{
 				var startInfo = new ProcessStartInfo(filename, args);
 				startInfo.Verb = "runas";
-				Process proc = Process.Start(startInfo);
+				using Process proc = Process.Start(startInfo);
 				proc.WaitForExit();
 				return (proc.ExitCode == 0);
 			}
