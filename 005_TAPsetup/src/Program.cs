@@ -90,14 +90,16 @@ namespace TAPsetup
             {
                 // Blocks until the child exits; the exit code must equal returnValue exactly for
                 // success.
-                Process p = Process.Start(exe, arguments);
-                p.WaitForExit();
-                if (p.ExitCode != returnValue)
+                using (Process p = Process.Start(exe, arguments))
                 {
-                    Console.WriteLine(string.Format("ERROR executing process : {0} returned {1}", exe, p.ExitCode));
-                    return false;
+                    p.WaitForExit();
+                    if (p.ExitCode != returnValue)
+                    {
+                        Console.WriteLine(string.Format("ERROR executing process : {0} returned {1}", exe, p.ExitCode));
+                        return false;
+                    }
+                    return true;
                 }
-                return true;
             }
             catch (Exception)
             {
