@@ -203,7 +203,7 @@ namespace ECATCfgGUI
                 if (obj is ECATError)
                 {
                     // Unwrapping happens only when the type is NotSpecified; with an explicit type
-                    // an ECATError obj reaches the cast below unchanged.
+                    // an ECATError obj reaches the switch below unchanged.
                     ecatErrorObj = (ECATError) obj;
                     obj = ecatErrorObj.Obj;
                 }
@@ -222,17 +222,16 @@ namespace ECATCfgGUI
             // Create an instance of the control according to the type.
             UserControl res;
 
-            // With an explicit type the cast throws InvalidCastException when obj does not match,
-            // rather than returning null.
+            // With an explicit type, an obj that does not match it (an ECATError included) gives null.
             switch (ctrlType)
             {
-                case ECATCtrlType.Master:
+                case ECATCtrlType.Master when obj is ECATMaster:
                     res = new ECATMasterCtrl((ECATMaster) obj, ecatErrorObj);
                     break;
-                case ECATCtrlType.Slave:
+                case ECATCtrlType.Slave when obj is ECATSlave:
                     res = new ECATSlaveCtrl((ECATSlave)obj, ecatErrorObj);
                     break;
-                case ECATCtrlType.SlavesList:
+                case ECATCtrlType.SlavesList when obj is ECATSlavesList:
                     res = new ECATSlavesListCtrl((ECATSlavesList)obj, ecatErrorObj);
                     break;
                 default:
