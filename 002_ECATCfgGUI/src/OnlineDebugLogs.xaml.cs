@@ -188,7 +188,9 @@ namespace ECATCfgGUI {
       var logger = m_master.Project.Factory.Logger;
 
       // Progress is created here on the UI thread, so this callback runs on the UI thread. That
-      // makes it the only place the poller changes m_logs and m_idxToRead.
+      // makes it the only place the poller changes m_logs and m_idxToRead; the loop reads on
+      // from its own copy of the index.
+      uint idxToRead = m_idxToRead;
       IProgress<ECATCfg.ECATDebugLog[]> progress = new Progress<ECATCfg.ECATDebugLog[]>(logs => {
         // Several logs may come at once
         foreach (var log in logs) {
@@ -204,10 +206,9 @@ namespace ECATCfgGUI {
         while (cancToken.IsCancellationRequested == false) {
           int delay = 500;
           try {
-            // m_idxToRead is advanced by the callback, not by this loop. If the callback has not
-            // run yet, the same index can be read twice.
-            var logs = m_master.ReadDebugLogs(m_idxToRead, MAX_RECORDS);
+            var logs = m_master.ReadDebugLogs(idxToRead, MAX_RECORDS);
             if (logs.Length > 0) {
+              idxToRead += (uint)logs.Length;
               progress.Report(logs);
               // If some logs were read, try to read next log as soon as possible
               delay = 10;

@@ -227,7 +227,8 @@ namespace ECATCfgGUI {
       var logger = m_master.Project.Factory.Logger;
 
       // Created on the UI thread, so this callback runs there. It is the only writer of m_logs and
-      // m_idxToRead while polling.
+      // m_idxToRead while polling; the loop reads on from its own copy of the index.
+      uint idxToRead = m_idxToRead;
       IProgress<ECATCfg.ECATInitCmdLog[]> progress = new Progress<ECATCfg.ECATInitCmdLog[]>((logs) => {
         // Several logs may come at once
         foreach (var log in logs) {
@@ -242,10 +243,9 @@ namespace ECATCfgGUI {
         while (cancToken.IsCancellationRequested == false) {
           int delay = 500;
           try {
-            // Reads from m_idxToRead, which the UI-thread callback advances. A read can repeat an
-            // index if it runs before that callback.
-            var logs = m_master.ReadInitCmdLogs(m_idxToRead, MAX_RECORDS);
+            var logs = m_master.ReadInitCmdLogs(idxToRead, MAX_RECORDS);
             if (logs.Length > 0) {
+              idxToRead += (uint)logs.Length;
               progress.Report(logs);
               // If some logs were read, try to read next log as soon as possible
               delay = 10;
