@@ -153,6 +153,7 @@ namespace ECATCfgGUI {
 
                 // end download
                 if (state == ECATFoEState.Done || state == ECATFoEState.Error) {
+                    StopUpdateTask();
                     StopFoE();
                     UpdateUI();
                 }
@@ -180,10 +181,8 @@ namespace ECATCfgGUI {
                         progress.Report(Tuple.Create(state, fileSize - bytesToTransfer));
 
                         if (state == ECATFoEState.Done || state == ECATFoEState.Error) {
-                            // end downloading
-                            m_cancToken.Dispose();
-                            m_cancToken = null;
-                            m_updateTask = null;
+                            // end downloading; the UI thread releases the task and its token in
+                            // the callback above
                             break;
                         }
 
