@@ -588,6 +588,10 @@ namespace ECATCfgGUI
 		void UpdateTimer_Tick(object sender, EventArgs e)
 		{
 			// The timer is one-shot in effect: StopUpdateTask stops it before the task is rebuilt.
+			// While WriteItems holds the slave lock on this thread (its dialogs pump messages), the
+			// reader cannot finish, so waiting for it would deadlock: the next tick rebuilds it.
+			if (Monitor.IsEntered(m_slave))
+				return;
 			StopUpdateTask();
 			StartUpdateTask();
 		}
