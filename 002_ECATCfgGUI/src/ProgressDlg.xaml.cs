@@ -97,9 +97,13 @@ namespace ECATCfgGUI
 				dlgResult = null;
 			}
 
-			// Setting DialogResult already closes a dialog opened with ShowDialog.
-			DialogResult = dlgResult;
-			Close();
+			// Setting DialogResult already closes a dialog opened with ShowDialog. A window the user
+			// closed while the work ran is no longer shown, and its DialogResult can't be set.
+			if (IsVisible)
+			{
+				DialogResult = dlgResult;
+				Close();
+			}
 		}
 
 		private async void DoActionOnList()
@@ -158,8 +162,11 @@ namespace ECATCfgGUI
 				}
 			}
 
-			DialogResult = dlgResult;
-			Close();
+			if (IsVisible)
+			{
+				DialogResult = dlgResult;
+				Close();
+			}
 		}
 
 		private void butClose_Click(object sender, RoutedEventArgs e)
