@@ -16,11 +16,10 @@ namespace ECATCfgGUI
             var listItems = new List<ImportESIItem>(esiInfo.Descriptions.Devices.Length);
             foreach (var device in esiInfo.Descriptions.Devices)
                 listItems.Add(new ImportESIItem(device));
+            lstDevices.ItemsSource = listItems;
             // A file with a single device has it preselected, so OK works without a click.
             if (listItems.Count == 1)
                 lstDevices.SelectedItems.Add(listItems[0]);
-            // The preselection is added before ItemsSource is set.
-            lstDevices.ItemsSource = listItems;
         }
 
         private void ButtonOK_Click(object sender, RoutedEventArgs e)
